@@ -20,17 +20,9 @@ namespace Project_Website.Controllers
         Lib l = new Lib();
         public string GetLastID()
         {
-            using (SqlConnection ketnoi = new SqlConnection(ConfigurationManager.ConnectionStrings["SystemDBContext"].ConnectionString))
-            {
-                ketnoi.Open();
-                // Code is compared as text, so the highest code is found by string order; with
-                // equal lengths "SP00010" sorts after "SP00009".
-                using (SqlCommand lenh = new SqlCommand("select top 1 Code from San_Phams order by Code desc", ketnoi))
-                {
-                    //ExecuteScalar lay gia tri cot dau tien cua dong dau tien
-                    return (string)lenh.ExecuteScalar();
-                }
-            }
+            // Code is compared as text, so the highest code is found by string order; with
+            // equal lengths "SP00010" sorts after "SP00009".
+            return _DBContext.San_Phams.OrderByDescending(i => i.Code).Select(i => i.Code).FirstOrDefault();
         }
         //prefixID là tiền tố
         public string NextID(string lastID, string prefixID)

@@ -6,7 +6,6 @@ using System.Web.Mvc;
 using System.Data;
 using System.Data.SqlClient;
 using System.Configuration;
-using System.Web.UI.WebControls;
 
 using Project_Website.Models;
 using Project_Website.Helper;
@@ -21,10 +20,7 @@ namespace Project_Website.Controllers
         #region GET ID 
         public string GetLastID_Menu()
         {
-            SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["SystemDBContext"].ConnectionString);
-            conn.Open();
-            SqlCommand cmd = new SqlCommand("select top 1 Code from Danh_Mucs order by Code desc", conn);
-            return (String)cmd.ExecuteScalar();
+            return _DBContext.Danh_Mucs.OrderByDescending(i => i.Code).Select(i => i.Code).FirstOrDefault();
 
         }
         public string NextID(string lastID, string prefixID)

@@ -26,10 +26,7 @@ namespace Project_Website.Controllers
         /// <returns></returns>
         public string GetLastID()
         {
-            SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["SystemDBContext"].ConnectionString);
-            conn.Open();
-            SqlCommand cmd = new SqlCommand("select top 1 Code from San_Phams order by Code desc", conn);
-            string num = (string)cmd.ExecuteScalar();
+            string num = _DBContext.San_Phams.OrderByDescending(i => i.Code).Select(i => i.Code).FirstOrDefault();
             return num;
         }
         /// <summary>
@@ -156,14 +153,6 @@ namespace Project_Website.Controllers
             string path = Server.MapPath("~/File/Manager/Shop/" + guid + "/");
             if (!System.IO.Directory.Exists(path))
             {
-                System.IO.Directory.CreateDirectory(path);
-                //Config quyền SQL IIS
-                SecurityIdentifier accountSID = WindowsIdentity.GetCurrent().User;
-                IdentityReference accountI = accountSID.Translate(typeof(NTAccount));
-                DirectoryInfo dInfo = new DirectoryInfo(path);
-                DirectorySecurity dSecurity = dInfo.GetAccessControl();
-                dSecurity.AddAccessRule(new FileSystemAccessRule(accountI, FileSystemRights.Modify, AccessControlType.Allow));
-                dInfo.SetAccessControl(dSecurity);
                 System.IO.Directory.CreateDirectory(path);
             }
             {
@@ -415,13 +404,6 @@ namespace Project_Website.Controllers
                 }
                 if (!System.IO.Directory.Exists(path))
                 {
-                    System.IO.Directory.CreateDirectory(path);
-                    SecurityIdentifier accountSID = WindowsIdentity.GetCurrent().User;
-                    IdentityReference accountI = accountSID.Translate(typeof(NTAccount));
-                    DirectoryInfo dInfo = new DirectoryInfo(path);
-                    DirectorySecurity dSecurity = dInfo.GetAccessControl();
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(accountI, FileSystemRights.Modify, AccessControlType.Allow));
-                    dInfo.SetAccessControl(dSecurity);
                     System.IO.Directory.CreateDirectory(path);
                 }
                 foreach (string files in Request.Files)

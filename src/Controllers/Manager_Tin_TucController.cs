@@ -19,10 +19,7 @@ namespace Project_Website.Controllers
         #region Tạo ID
         public string GetLastID()
         {
-            SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["SystemDBContext"].ConnectionString);
-            conn.Open();
-            SqlCommand cmd = new SqlCommand("select top 1 Code from Tin_Tucs order by Code desc", conn);
-            string lastID = (string)cmd.ExecuteScalar();
+            string lastID = _DBContext.Tin_Tucs.OrderByDescending(i => i.Code).Select(i => i.Code).FirstOrDefault();
             return lastID;
         }
 
@@ -404,15 +401,6 @@ namespace Project_Website.Controllers
                 string pathForSaving = Server.MapPath("~/File/Manager/Lookbook/" + id + "/");
                 if (Directory.Exists(pathForSaving) == false)
                 {
-                    Directory.CreateDirectory(pathForSaving);
-                    var identity = System.Security.Principal.WindowsIdentity.GetCurrent().User;
-                    var identityReference = identity.Translate(typeof(System.Security.Principal.NTAccount));
-                    DirectoryInfo dirInfo = new DirectoryInfo(pathForSaving);
-                    System.Security.AccessControl.DirectorySecurity dirAc = dirInfo.GetAccessControl();
-                    dirAc.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(identityReference,
-                    System.Security.AccessControl.FileSystemRights.Modify,
-                    System.Security.AccessControl.AccessControlType.Allow));
-                    dirInfo.SetAccessControl(dirAc);
                     Directory.CreateDirectory(pathForSaving);
                     for (var i = 0; i < Request.Files.Count; i++)
                     {

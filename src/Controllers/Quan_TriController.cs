@@ -26,10 +26,7 @@ namespace Project_Website.Controllers
        #region Danh Sách admin
         public String GetLastID()
         {
-            SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["SystemDBContext"].ConnectionString); ;
-            con.Open();
-            SqlCommand cmd = new SqlCommand("select top 1 Code from Quan_Tris order by Code desc", con);
-            return (string)cmd.ExecuteScalar();
+            return _DBContext.Quan_Tris.OrderByDescending(i => i.Code).Select(i => i.Code).FirstOrDefault();
         }
         public String NextID(String lastID, String prefixID)
         {
