@@ -40,7 +40,7 @@ namespace Project_Website.Tests
             process = Process.Start(start);
             for (int i = 0; i < 240; i++)
             {
-                try { if (Client().GetAsync(Url + "/404-not-found/").Result.StatusCode == HttpStatusCode.OK) return; }
+                try { if (Client().GetAsync(Url + "/Admin").Result.StatusCode == HttpStatusCode.Found) return; }
                 catch (AggregateException) { }
                 Thread.Sleep(500);
             }
