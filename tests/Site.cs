@@ -105,7 +105,21 @@ namespace Project_Website.Tests
             return r.Content.ReadAsStringAsync().Result;
         }
 
-        /// <summary>Runs SQL on the test database; values go in as @p0, @p1, ...</summary>
+        /// <summary>The code that follows the highest Code of a table, as NextID makes it.</summary>
+        public string NextCode(string table, string prefix)
+        {
+            var last = Sql("select max(Code) from " + table + " where Code like @p0", prefix + "%") as string;
+            return prefix + (last == null ? 1 : int.Parse(last.Substring(prefix.Length)) + 1).ToString("00000");
+        }
+
+        /// <summary>A name no other test uses.</summary>
+        public static string Unique(string name)
+        {
+            return name + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        /// <summary>Runs SQL on the test database, values going in as @p0, @p1, ...; an insert
+        /// followed by "; select last_insert_rowid()" gives the new row's ID.</summary>
         public object Sql(string sql, params object[] values)
         {
             using (var con = new SQLiteConnection("Data Source=" + Path.Combine(Folder, "App_Data", "Project_Website.db")))
