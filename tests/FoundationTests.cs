@@ -10,22 +10,45 @@ namespace Project_Website.Tests
         public FoundationTests(Site site) { this.site = site; }
 
         [Fact]
-        public void Seeded_administrator_signs_in()
+        public void Sign_in_refuses_empty_fields_and_wrong_password_and_signs_out()
         {
-            var r = site.Post(site.Client(), "/Admin/Login", "txt_taikhoan", "admin@example.com", "txt_matkhau", "admin123");
-            Assert.Equal(HttpStatusCode.Found, r.StatusCode);
-            Assert.Equal("/Admin", r.Headers.Location.OriginalString);
+            var c = site.Client();
+            Assert.Equal("/Admin/Login", c.GetAsync(site.Url + "/Admin").Result.Headers.Location.OriginalString);
+            var empty = WebUtility.HtmlDecode(site.Post(c, "/Admin/Login", "txt_taikhoan", "", "txt_matkhau", "").Content.ReadAsStringAsync().Result);
+            Assert.Contains("Nhập email", empty);
+            Assert.Contains("Nhập password", empty);
+            var wrong = site.Post(c, "/Admin/Login", "txt_taikhoan", "admin@example.com", "txt_matkhau", "wrong");
+            Assert.Contains("Tài khoản không tồn tại", WebUtility.HtmlDecode(wrong.Content.ReadAsStringAsync().Result));
+            var good = site.Post(c, "/Admin/Login", "txt_taikhoan", "admin@example.com", "txt_matkhau", "admin123");
+            Assert.Equal("/Admin", good.Headers.Location.OriginalString);
+            Assert.Contains("<li>User: Administrator</li>", site.Text(c, "/Admin"));
+            c.GetAsync(site.Url + "/Admin/Logout").Wait();
+            Assert.Equal("/Admin/Login", c.GetAsync(site.Url + "/Admin").Result.Headers.Location.OriginalString);
         }
 
         [Fact]
-        public void Administrator_codes_follow_the_highest()
+        public void Administrator_is_refused_with_unequal_passwords_then_created_with_the_next_code_and_edited()
         {
+            var admin = site.Admin();
+            var email = Site.Unique("lan") + "@example.com";
+            string[] fields = { "txt_input_hoten", "Lan", "thumbnail_input", "/a.png", "txt_input_dienthoai", "0901", "txt_input_email", email,
+                "txt_input_pass", "pw", "txt_input_repass", "pw", "txt_input_diachi", "Hue", "txt_input_sothich", "books",
+                "txt_input_nghenghiep", "clerk", "txt_input_gioithieu", "hi", "select_khuvuc", "0" };
+            fields[11] = "other";
+            var refused = site.Post(admin, "/Quan_Tri/Create", fields);
+            Assert.Contains("Password không giống nhau", WebUtility.HtmlDecode(refused.Content.ReadAsStringAsync().Result));
+            Assert.Null(site.Sql("select ID from Quan_Tris where Email = @p0", email));
+
+            fields[11] = "pw";
             var code = site.NextCode("Quan_Tris", "QT");
-            var r = site.Post(site.Admin(), "/Quan_Tri/Create", "txt_input_hoten", "Lan", "thumbnail_input", "/a.png",
-                "txt_input_dienthoai", "0901", "txt_input_email", "lan@example.com", "txt_input_pass", "pw", "txt_input_repass", "pw",
-                "txt_input_diachi", "Hue", "txt_input_sothich", "books", "txt_input_nghenghiep", "clerk", "txt_input_gioithieu", "hi", "select_khuvuc", "0");
-            Assert.Equal(HttpStatusCode.Found, r.StatusCode);
-            Assert.Equal(code, site.Sql("select Code from Quan_Tris where Email = @p0", "lan@example.com"));
+            Assert.Equal(HttpStatusCode.Found, site.Post(admin, "/Quan_Tri/Create", fields).StatusCode);
+            Assert.Equal(code, site.Sql("select Code from Quan_Tris where Email = @p0", email));
+
+            var id = site.Sql("select ID from Quan_Tris where Email = @p0", email);
+            Assert.Contains("value=\"pw\"", site.Text(admin, "/Quan_Tri/Edit/" + id));
+            fields[1] = "Lan Anh";
+            site.Post(admin, "/Quan_Tri/Edit/" + id, fields);
+            Assert.Equal("Lan Anh", site.Sql("select Ho_ten from Quan_Tris where ID = @p0", id));
         }
 
         [Fact]
