@@ -24,7 +24,7 @@ namespace Project_Website.Tests
 
             var box = "name=\"select_item\" value=\"" + id + "\"/>Giày Đẹp " + hex;
             Assert.Contains(box, site.Text(admin, "/Manager_Danh_Muc"));
-            var json = site.Post(admin, "/Manager_Danh_Muc/Laydm_theoloai", "id_vitri", "1", "id_menu_cap", parent.ToString()).Content.ReadAsStringAsync().Result;
+            var json = site.PostText(admin, "/Manager_Danh_Muc/Laydm_theoloai", "id_vitri", "1", "id_menu_cap", parent.ToString());
             Assert.Contains("checked class=\\\"select_item\\\" name=\\\"select_item\\\" value=\\\"" + parent + "\\\"", json);
             Assert.Contains("Giày Đẹp " + hex, json);
 

@@ -10,11 +10,6 @@ namespace Project_Website.Tests
         readonly Site site;
         public ContentTests(Site site) { this.site = site; }
 
-        string Json(HttpClient c, string path, params string[] fields)
-        {
-            return site.Post(c, path, fields).Content.ReadAsStringAsync().Result;
-        }
-
         [Fact]
         public void Page_gets_its_slug_shows_is_found_edited_and_deleted()
         {
@@ -24,7 +19,7 @@ namespace Project_Website.Tests
                 "txt_mota", "m", "editor_post_main", "<p>Returns in 30 days</p>", "Luu_tam", "false");
             var id = site.Sql("select ID from Pages where Slug_vn = @p0", "chinh-sach-doi-tra-" + hex);
             Assert.Contains("<p>Returns in 30 days</p>", site.Text(site.Client(), "/page/chinh-sach-doi-tra-" + hex + "/"));
-            Assert.Contains("Chính Sách Đổi Trả " + hex, Json(admin, "/Manager_Page/Search", "title", hex));
+            Assert.Contains("Chính Sách Đổi Trả " + hex, site.PostText(admin, "/Manager_Page/Search", "title", hex));
 
             site.Post(admin, "/Manager_Page/Edit/" + id, "title_post", "Returns " + hex, "txt_slug", "returns-" + hex, "txt_ngaytao", "2025-05-06 07:08:09",
                 "Thumbnail_Input", "/p.png", "txt_mota", "m", "editor_post_main", "x", "Luu_tam", "true", "Luu_tam", "false");
@@ -48,7 +43,7 @@ namespace Project_Website.Tests
             var id = site.Sql("select ID from Tin_Tucs where Ten_vn = @p0", title);
             Assert.Equal(code + ",", site.Sql("select Code from Tin_Tucs where ID = @p0", id));
             Assert.Contains("/our-services/" + category + "/" + title + "/", site.Text(site.Client(), "/our-services/" + category + "/"));
-            Assert.Contains(title, Json(admin, "/Manager_Tin_Tuc/Search", "title", title));
+            Assert.Contains(title, site.PostText(admin, "/Manager_Tin_Tuc/Search", "title", title));
 
             site.Post(admin, "/Manager_Tin_Tuc/Edit/" + id, "title_post", title + "x", "slug_post", title + "x", "txt_ngaytao", "2025-01-02 03:04:05",
                 "Thumbnail_Input", "", "txt_mota", "m", "editor_post_main", "body", "Luu_tam", "false", "check_menu", "false", "check_menu", code);
@@ -65,12 +60,12 @@ namespace Project_Website.Tests
             var name = Site.Unique("Bag");
             var product = site.Sql("insert into San_Phams (Ten, Code, Size, Don_gia, So_luong, Gia_khuyen_mai, Tinh_trang_hang, Luu_tam, Tinh_trang_xoa) values (@p0, '', '', 99000, 1, 0, 1, 0, 0); select last_insert_rowid()", name);
             Assert.Contains("\"Text\":\"" + name + "\"", site.Text(admin, "/Manager_Tin_Tuc/List_Sanpham"));
-            var first = Json(admin, "/Manager_Tin_Tuc/Add_SanPham_LienQuan", "ID", article.ToString(), "IDSPLQ", product.ToString());
+            var first = site.PostText(admin, "/Manager_Tin_Tuc/Add_SanPham_LienQuan", "ID", article.ToString(), "IDSPLQ", product.ToString());
             Assert.Contains("\"message\":\"Success\"", first);
             Assert.Contains(name, first);
-            Assert.Contains("\"message\":\"Error\"", Json(admin, "/Manager_Tin_Tuc/Add_SanPham_LienQuan", "ID", article.ToString(), "IDSPLQ", product.ToString()));
+            Assert.Contains("\"message\":\"Error\"", site.PostText(admin, "/Manager_Tin_Tuc/Add_SanPham_LienQuan", "ID", article.ToString(), "IDSPLQ", product.ToString()));
             var row = site.Sql("select ID from San_Pham_Lien_Quans where ID_San_Pham = @p0 and PhanLoai = 2", article);
-            Assert.DoesNotContain(name, Json(admin, "/Manager_Tin_Tuc/Delete_SanPham_LienQuan", "id", row.ToString()));
+            Assert.DoesNotContain(name, site.PostText(admin, "/Manager_Tin_Tuc/Delete_SanPham_LienQuan", "id", row.ToString()));
             Assert.Equal(true, site.Sql("select Tinh_trang_xoa from San_Pham_Lien_Quans where ID = @p0", row));
         }
 
@@ -90,7 +85,7 @@ namespace Project_Website.Tests
             Assert.Contains("class=\"gallery-delete\" id=\"" + image + "\"", site.Text(admin, "/Manager_Tin_Tuc/Edit/" + article));
             Assert.Contains("<img src=\"/" + file + "\"", site.Text(site.Client(), "/Gallery/Album/" + article));
 
-            Json(admin, "/Manager_Tin_Tuc/Delete_Album_Lookbook", "id", image.ToString());
+            site.PostText(admin, "/Manager_Tin_Tuc/Delete_Album_Lookbook", "id", image.ToString());
             Assert.False(File.Exists(Path.Combine(site.Folder, file)));
             Assert.Null(site.Sql("select ID_Upload_File from Upload_Image_Lookbooks where ID_Upload_File = @p0", image));
         }

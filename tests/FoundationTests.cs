@@ -14,11 +14,11 @@ namespace Project_Website.Tests
         {
             var c = site.Client();
             Assert.Equal("/Admin/Login", c.GetAsync(site.Url + "/Admin").Result.Headers.Location.OriginalString);
-            var empty = WebUtility.HtmlDecode(site.Post(c, "/Admin/Login", "txt_taikhoan", "", "txt_matkhau", "").Content.ReadAsStringAsync().Result);
+            var empty = WebUtility.HtmlDecode(site.PostText(c, "/Admin/Login", "txt_taikhoan", "", "txt_matkhau", ""));
             Assert.Contains("Nhập email", empty);
             Assert.Contains("Nhập password", empty);
-            var wrong = site.Post(c, "/Admin/Login", "txt_taikhoan", "admin@example.com", "txt_matkhau", "wrong");
-            Assert.Contains("Tài khoản không tồn tại", WebUtility.HtmlDecode(wrong.Content.ReadAsStringAsync().Result));
+            var wrong = site.PostText(c, "/Admin/Login", "txt_taikhoan", "admin@example.com", "txt_matkhau", "wrong");
+            Assert.Contains("Tài khoản không tồn tại", WebUtility.HtmlDecode(wrong));
             var good = site.Post(c, "/Admin/Login", "txt_taikhoan", "admin@example.com", "txt_matkhau", "admin123");
             Assert.Equal("/Admin", good.Headers.Location.OriginalString);
             Assert.Contains("<li>User: Administrator</li>", site.Text(c, "/Admin"));
@@ -35,8 +35,8 @@ namespace Project_Website.Tests
                 "txt_input_pass", "pw", "txt_input_repass", "pw", "txt_input_diachi", "Hue", "txt_input_sothich", "books",
                 "txt_input_nghenghiep", "clerk", "txt_input_gioithieu", "hi", "select_khuvuc", "0" };
             fields[11] = "other";
-            var refused = site.Post(admin, "/Quan_Tri/Create", fields);
-            Assert.Contains("Password không giống nhau", WebUtility.HtmlDecode(refused.Content.ReadAsStringAsync().Result));
+            var refused = site.PostText(admin, "/Quan_Tri/Create", fields);
+            Assert.Contains("Password không giống nhau", WebUtility.HtmlDecode(refused));
             Assert.Null(site.Sql("select ID from Quan_Tris where Email = @p0", email));
 
             fields[11] = "pw";

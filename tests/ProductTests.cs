@@ -42,7 +42,7 @@ namespace Project_Website.Tests
             fields[7] = "350000";
             site.Post(admin, "/Manager_San_Pham/Edit/" + id, new[] { "txt_slug", name, "txt_ngaytao", "2025-03-04 05:06:07" }.Concat(fields).ToArray());
             Assert.Equal(350000.0, site.Sql("select Don_gia from San_Phams where ID = @p0", id));
-            Assert.Contains(name, site.Post(admin, "/Manager_San_Pham/Search", "title", name).Content.ReadAsStringAsync().Result);
+            Assert.Contains(name, site.PostText(admin, "/Manager_San_Pham/Search", "title", name));
             site.Post(admin, "/Manager_San_Pham/Delete", "select_item", id.ToString());
             Assert.DoesNotContain(name, site.Text(admin, "/Manager_San_Pham"));
         }
@@ -83,12 +83,12 @@ namespace Project_Website.Tests
             var product = Product(Site.Unique("main"));
             var name = Site.Unique("Belt");
             var related = Product(name);
-            Assert.Contains("\"message\":\"Success\"", site.Post(admin, "/Manager_San_Pham/Add_SanPham_LienQuan", "ID", product.ToString(), "IDSPLQ", related.ToString()).Content.ReadAsStringAsync().Result);
-            var again = site.Post(admin, "/Manager_San_Pham/Add_SanPham_LienQuan", "ID", product.ToString(), "IDSPLQ", related.ToString()).Content.ReadAsStringAsync().Result;
+            Assert.Contains("\"message\":\"Success\"", site.PostText(admin, "/Manager_San_Pham/Add_SanPham_LienQuan", "ID", product.ToString(), "IDSPLQ", related.ToString()));
+            var again = site.PostText(admin, "/Manager_San_Pham/Add_SanPham_LienQuan", "ID", product.ToString(), "IDSPLQ", related.ToString());
             Assert.Contains("\"message\":\"Error\"", again);
             Assert.Contains(name, again);
             var row = site.Sql("select ID from San_Pham_Lien_Quans where ID_San_Pham = @p0 and PhanLoai = 1", product);
-            Assert.DoesNotContain(name, site.Post(admin, "/Manager_San_Pham/Delete_SanPham_LienQuan", "id", row.ToString()).Content.ReadAsStringAsync().Result);
+            Assert.DoesNotContain(name, site.PostText(admin, "/Manager_San_Pham/Delete_SanPham_LienQuan", "id", row.ToString()));
         }
 
         [Fact]
@@ -99,12 +99,12 @@ namespace Project_Website.Tests
             var product = Product(name);
             var colour = site.Sql("insert into Mau_San_Phams (Ten_mau, Ma_mau, ID_ForeignKey_SanPham, Tinh_trang_xoa) values ('Green', '00ff00', @p0, 0); select last_insert_rowid()", product);
             site.Sql("insert into Upload_Image_San_Phams (ID_ForeignKey_SanPham, All_File, NAME, Member_Upload) values (@p0, 'File/green.jpg', 'g', 1)", colour);
-            var detail = site.Post(admin, "/Manager_San_Pham/Detail_Products", "id", product.ToString()).Content.ReadAsStringAsync().Result;
+            var detail = site.PostText(admin, "/Manager_San_Pham/Detail_Products", "id", product.ToString());
             Assert.Contains("\\u003ch2\\u003e" + name + "\\u003c/h2\\u003e", detail);
             Assert.Contains("Price: 250,000", detail);
             Assert.Contains("Load_ViewCL(\\u0027" + colour + "\\u0027)", detail);
             Assert.Contains("\\u003cli\\u003e\\u003cspan\\u003eS\\u003c/span\\u003e\\u003c/li\\u003e\\u003cli\\u003e\\u003cspan\\u003eL\\u003c/span\\u003e", detail);
-            Assert.Contains("/File/green.jpg", site.Post(admin, "/Manager_San_Pham/View_Color", "ID", colour.ToString()).Content.ReadAsStringAsync().Result);
+            Assert.Contains("/File/green.jpg", site.PostText(admin, "/Manager_San_Pham/View_Color", "ID", colour.ToString()));
         }
     }
 }

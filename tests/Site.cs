@@ -98,6 +98,12 @@ namespace Project_Website.Tests
             return c.PostAsync(Url + path, new FormUrlEncodedContent(pairs)).Result;
         }
 
+        /// <summary>The body that a POST answers.</summary>
+        public string PostText(HttpClient c, string path, params string[] fields)
+        {
+            return Post(c, path, fields).Content.ReadAsStringAsync().Result;
+        }
+
         public string Text(HttpClient c, string path)
         {
             var r = c.GetAsync(Url + path).Result;
