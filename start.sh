@@ -8,6 +8,7 @@ PORT=${1:-8080}
 FCGI_PORT=$((PORT + 1))
 SITE=$(cd "${SITE:-$(dirname "$0")/src}" && pwd)
 RUN=$(mktemp -d)
+chmod 755 "$RUN" # nginx workers, which drop root, write request bodies under it
 [ -f "$SITE/App_Data/Project_Website.db" ] || sqlite3 "$SITE/App_Data/Project_Website.db" < "$SITE/App_Data/schema.sql"
 cat > "$RUN/nginx.conf" <<CONF
 daemon off;
