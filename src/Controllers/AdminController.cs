@@ -39,6 +39,7 @@ namespace Project_Website.Controllers {
         }
         public ActionResult Thong_Ke_Task()
         {
+            if (Session["TaiKhoan"] == null) { return RedirectToAction("Login", "Admin"); }
             string User_ID = "";
             if (Session["TaiKhoan"] != null)
             {
@@ -56,6 +57,7 @@ namespace Project_Website.Controllers {
         }
         public ActionResult Info_User()
         {
+            if (Session["TaiKhoan"] == null) { return RedirectToAction("Login", "Admin"); }
             string User_ID = "";
             if (Session["TaiKhoan"] != null)
             {
@@ -67,6 +69,7 @@ namespace Project_Website.Controllers {
         }
         public ActionResult Info_User_Publish()
         {
+            if (Session["TaiKhoan"] == null) { return RedirectToAction("Login", "Admin"); }
             string User_ID = "";
             if (Session["TaiKhoan"] != null)
             {

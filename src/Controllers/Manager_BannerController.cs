@@ -45,6 +45,10 @@ namespace Project_Website.Controllers
         [ValidateInput(false)]
         public ActionResult Create(Banner banner, FormCollection frm)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (ModelState.IsValid)
             {
                 banner.Ten = frm["txt_input_ten"];
@@ -104,6 +108,10 @@ namespace Project_Website.Controllers
         [ValidateInput(false)]
         public ActionResult Edit(int id, FormCollection frm)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
 
             Banner banner = _DBContext.Banners.First(o => o.ID == id);
             if (ModelState.IsValid)
@@ -148,6 +156,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Delete(IEnumerable<int> select_item)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (select_item != null)
             {
 

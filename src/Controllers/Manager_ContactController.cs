@@ -31,6 +31,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Delete(IEnumerable<int> select_item)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (select_item != null)
             {
 

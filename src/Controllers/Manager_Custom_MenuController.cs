@@ -101,6 +101,10 @@ namespace Project_Website.Controllers
         [System.Web.Mvc.HttpPost, System.Web.Mvc.ValidateInput(false)]
         public System.Web.Mvc.ActionResult Create(Project_Website.Models.Custom_Menu custom_menu, FormCollection frm,int select_vitrisubmenu,int select_loaimenu,int select_vitrimenu)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (ModelState.IsValid)
             {
                 custom_menu.Ten = frm["txt_input_ten"];
@@ -180,6 +184,10 @@ namespace Project_Website.Controllers
         [System.Web.Mvc.HttpPost, System.Web.Mvc.ValidateInput(false)]
         public System.Web.Mvc.ActionResult Edit(int id, System.Web.Mvc.FormCollection frm,int select_loaimenu,int select_vitrimenu,int select_vitrisubmenu)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             var custom_Menu = _DBContext.Custom_Menus.First(o => o.ID == id);
             if (ModelState.IsValid)
             {
@@ -200,6 +208,10 @@ namespace Project_Website.Controllers
         [System.Web.Mvc.HttpPost]
         public System.Web.Mvc.ActionResult Delete(IEnumerable<int> select_item)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (select_item != null)
             {
                 foreach (int id in select_item)

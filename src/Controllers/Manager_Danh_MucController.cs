@@ -90,6 +90,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Create(Danh_Muc danh_muc, FormCollection frm,IEnumerable<string> select_item)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (ModelState.IsValid)
             {
                 danh_muc.Code = Tao_Ma_Menu();
@@ -156,6 +160,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Edit(int id, FormCollection frm, IEnumerable<string> select_item)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             var item = _DBContext.Danh_Mucs.Where(o => o.ID == id).First();
             if (ModelState.IsValid)
             {
@@ -202,6 +210,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Delete(IEnumerable<int> select_item)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (select_item != null)
             {
                 foreach (int id in select_item)

@@ -34,6 +34,10 @@ namespace Project_Website.Controllers
         [ValidateInput(false)]
         public ActionResult Edit(FormCollection frm)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             int id = 1;
             Info_Website info_website = _DBContext.Info_Websites.Where(o => o.ID == id).First();
             if (ModelState.IsValid)

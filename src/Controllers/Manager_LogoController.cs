@@ -47,6 +47,10 @@ namespace Project_Website.Controllers
         [ValidateInput(false)]
         public ActionResult Create(Logo logo, FormCollection frm)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (ModelState.IsValid)
             {
                 logo.Ten = frm["txt_input_ten"];
@@ -87,6 +91,10 @@ namespace Project_Website.Controllers
         [ValidateInput(false)]
         public ActionResult Edit(int id, FormCollection frm)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             var item = _DBContext.Logos.Where(o => o.ID == id).First();
             if (ModelState.IsValid)
             {
@@ -118,6 +126,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Delete(IEnumerable<int> select_item)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (select_item != null)
             {
                 foreach (int id in select_item)

@@ -16,6 +16,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Search(String title)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             List<Page> list = _DBContext.Pages.Where(i => i.Tinh_trang_xoa == false && i.Ten_vn.Contains(title)).OrderByDescending(i => i.Ngay_tao).ToList();
             String temp3 = "";
             temp3 = temp3 + "<thead>";
@@ -84,6 +88,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Create(Page page, FormCollection frm, Boolean Luu_tam)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
 
             if (ModelState.IsValid)
             {
@@ -133,6 +141,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Edit(Int32 id, FormCollection frm, Boolean Luu_tam)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             Page page = _DBContext.Pages.Where(o => o.ID == id).First();
 
             if (ModelState.IsValid)
@@ -165,6 +177,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Delete(IEnumerable<Int32> select_item)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (select_item != null)
             {
 

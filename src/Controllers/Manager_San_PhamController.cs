@@ -73,6 +73,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Search(String title)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             List<San_Pham> query = _DBContext.San_Phams.Where(i => i.Tinh_trang_xoa == false && i.Ten.Contains(title)).OrderByDescending(i => i.Ngay_tao).ToList();
             String html = "";
             html += "<thead>";
@@ -148,6 +152,10 @@ namespace Project_Website.Controllers
         [ValidateInput(false)]
         public ActionResult Create(San_Pham san_pham, FormCollection frm, IEnumerable<string> select_item, Boolean Luu_tam, IEnumerable<string> txt_size)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
 
             String guid = System.Guid.NewGuid().ToString("N");
             string path = Server.MapPath("~/File/Manager/Shop/" + guid + "/");
@@ -258,6 +266,10 @@ namespace Project_Website.Controllers
         [ValidateInput(false)]
         public ActionResult Edit(int id, FormCollection frm, IEnumerable<string> select_item, Boolean Luu_tam, IEnumerable<string> txt_size)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             San_Pham san_pham = _DBContext.San_Phams.First(o => o.ID == id);
             if (ModelState.IsValid)
             {
@@ -329,6 +341,10 @@ namespace Project_Website.Controllers
         [ValidateInput(false)]
         public ActionResult Create_Color(Mau_San_Pham mau_sp, FormCollection frm)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (ModelState.IsValid)
             {
                 mau_sp.Ten_mau = frm["txt_input_tenmau"];
@@ -350,8 +366,12 @@ namespace Project_Website.Controllers
             return RedirectToAction("Edit", "Manager_San_Pham", new { @id = Int32.Parse(frm["txt_input_idpost"]) });
 
         }
-        public JsonResult Delete_Color(int id)
+        public ActionResult Delete_Color(int id)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             Mau_San_Pham color_delete = _DBContext.Mau_San_Phams.First(o => o.ID == id);
             color_delete.Tinh_trang_xoa = true;
             UpdateModel(color_delete);
@@ -379,8 +399,12 @@ namespace Project_Website.Controllers
 
         [ValidateInput(false)]
         [HttpPost]
-        public ContentResult Upload_Album_San_Pham(int txt_id, FormCollection collection)
+        public ActionResult Upload_Album_San_Pham(int txt_id, FormCollection collection)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             #region Login Member
             var members = "";
             if (Session["TaiKhoan"] != null)
@@ -484,8 +508,12 @@ namespace Project_Website.Controllers
         }
         //[Delete Album]
         [HttpPost]
-        public JsonResult Delete_Album_San_Pham(int id)
+        public ActionResult Delete_Album_San_Pham(int id)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             Upload_Image_San_Pham att = _DBContext.Upload_Image_San_Phams.First(o => o.ID_Upload_File == id);
             if (ModelState.IsValid)
             {
@@ -510,6 +538,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Delete(IEnumerable<int> select_item)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
 
             if (select_item != null)
             {
@@ -528,6 +560,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Add_SanPham_LienQuan(int ID,int IDSPLQ)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             San_Pham_Lien_Quan obj = new San_Pham_Lien_Quan();
             string html = "";
             string result = "";
@@ -572,6 +608,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Delete_SanPham_LienQuan(int id)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             string message = "";
             string result = "";
             San_Pham_Lien_Quan obj  = _DBContext.San_Pham_Lien_Quans.First(o => o.ID == id);

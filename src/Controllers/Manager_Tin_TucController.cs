@@ -62,6 +62,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Search(String title)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             var SanPhams = _DBContext.Tin_Tucs.Where(i => i.Tinh_trang_xoa == false && i.Ten_vn.Contains(title)).OrderByDescending(i => i.Ngay_tao).ToList();
             string body = "";
 
@@ -134,6 +138,10 @@ namespace Project_Website.Controllers
         [ValidateInput(false)]
         public ActionResult Create(Tin_Tuc tin_tuc, FormCollection frm, IEnumerable<string> check_menu, Boolean Luu_tam)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (ModelState.IsValid)
             {
                 string id_catalog = "";
@@ -204,6 +212,10 @@ namespace Project_Website.Controllers
         [ValidateInput(false)]
         public ActionResult Edit(int id, FormCollection frm, IEnumerable<string> check_menu, Boolean Luu_tam)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             var thongtin_tin_tuc = _DBContext.Tin_Tucs.First(o => o.ID == id);
 
             if (ModelState.IsValid)
@@ -252,6 +264,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Delete(IEnumerable<int> select_item)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             if (select_item != null)
             {
                 foreach (var id in select_item)
@@ -271,6 +287,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Add_SanPham_LienQuan(int ID, int IDSPLQ)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             San_Pham_Lien_Quan splq = new San_Pham_Lien_Quan();
 
             string kq = "";
@@ -330,6 +350,10 @@ namespace Project_Website.Controllers
         [HttpPost]
         public ActionResult Delete_SanPham_LienQuan(int id)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             string status = "";
             string kq = "";
             var sanpham = _DBContext.San_Pham_Lien_Quans.First(o => o.ID == id);
@@ -387,8 +411,12 @@ namespace Project_Website.Controllers
         }
         [HttpPost]
         [ValidateInput(false)]
-        public ContentResult Upload_Album_Lookbook(int id, FormCollection collection)
+        public ActionResult Upload_Album_Lookbook(int id, FormCollection collection)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             string lg_taikhoad = "";
             if (Session["TaiKhoan"] != null)
             {
@@ -554,8 +582,12 @@ namespace Project_Website.Controllers
         /// <param name="id"></param>
         /// <returns></returns>
         [HttpPost]
-        public JsonResult Delete_Album_Lookbook(int id)
+        public ActionResult Delete_Album_Lookbook(int id)
         {
+            if (Session["TaiKhoan"] == null)
+            {
+                return RedirectToAction("Login", "Admin");
+            }
             var uploadimagelookbook = _DBContext.Upload_Image_Lookbooks.First(o => o.ID_Upload_File == id);
             if (ModelState.IsValid)
             {

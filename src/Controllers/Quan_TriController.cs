@@ -83,6 +83,7 @@ namespace Project_Website.Controllers
         [ValidateInput(false)]
         public ActionResult Create(Quan_Tri quan_tri, FormCollection frm)
         {
+            if (Session["TaiKhoan"] == null) return RedirectToAction("Login", "Admin");
             if (string.IsNullOrEmpty(frm["txt_input_hoten"]))
             {
                 ModelState.AddModelError("Ho_ten", "Nhập họ và tên");
@@ -163,6 +164,7 @@ namespace Project_Website.Controllers
         [ValidateInput(false)]
         public ActionResult Edit(int id, FormCollection frm)
         {
+            if (Session["TaiKhoan"] == null) return RedirectToAction("Login", "Admin");
             var quan_tri = _DBContext.Quan_Tris.First(o => o.ID == id);
             if (string.IsNullOrEmpty(frm["txt_input_hoten"]))
             {
