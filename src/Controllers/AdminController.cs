@@ -51,7 +51,7 @@ namespace Project_Website.Controllers {
             // contain the administrator's Code.
             List<Order> DuLieu_Order = _DBContext.Orders.Where(or => or.Tinh_trang_xoa == false && !or.Nguoi_doc.Contains(DuLieu_User.Code)).ToList();
             ViewBag.hienthi_ordermoi = DuLieu_Order.Count();
-            List<Contact> DuLieu_Contact = _DBContext.Contacts.Where(ct => ct.Tinh_trang_xoa == false && ct.Ngay_tao == DateTime.Now).ToList();
+            List<Contact> DuLieu_Contact = _DBContext.Contacts.Where(ct => ct.Tinh_trang_xoa == false && ct.Ngay_tao >= DateTime.Today).ToList();
             ViewBag.hienthi_contactmoi = DuLieu_Contact.Count();
             return PartialView("Backend/_Partial_Thong_Ke_Task");
         }

@@ -46,7 +46,7 @@ namespace Project_Website.Controllers
             double Tong_tien =0;
             foreach (List_Order item_list_order in item)
             {
-                San_Pham con_hang = _DBContext.San_Phams.Where(sp => sp.Tinh_trang_xoa == false && sp.ID == item_list_order.ID_Item).FirstOrDefault();
+                San_Pham con_hang = _DBContext.San_Phams.Where(sp => sp.ID == item_list_order.ID_Item).FirstOrDefault();
                 Thanh_tien = con_hang.Don_gia * (item_list_order.So_luong);
                 text += "<tr>";
                 text += "<td>" + "<img src=\"" + con_hang.Anh_dai_dien + "\" width=\"100px\"/>" + "</td>";

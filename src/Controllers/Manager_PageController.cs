@@ -43,7 +43,7 @@ namespace Project_Website.Controllers
                 temp3 = temp3 + "<tr class=\"" + hintheme + "\">";
                 temp3 = temp3 + "<td class=\"checkbox_item\"><input type=\"checkbox\" class=\"select_item\" name=\"select_item\" value=\"" + item.ID + "\"/></td>";
                 temp3 = temp3 + "<td class=\"center\"><a href=\"" + Url.Action("Edit", "Manager_Page", new { id = item.ID }) + "\"><img width=\"80\" src=\"" + Project_Website.Helper.Setting.Name_Website() + item.Anh_dai_dien + "\" /></a></td>";
-                temp3 = temp3 + "<td class=\"center\" style=\"text-align:left\"><a href=\"" + Url.Action("Edit", "Manager_Page", new { id = item.ID }) + "\">" + item.Ten_vn + "</a></td>";
+                temp3 = temp3 + "<td class=\"center\" style=\"text-align:left\"><a href=\"" + Url.Action("Edit", "Manager_Page", new { id = item.ID }) + "\">" + HttpUtility.HtmlEncode(item.Ten_vn) + "</a></td>";
                 temp3 = temp3 + "<td class=\"center\"><i class=\"fa fa-toggle-on\"></i></td>";
                 temp3 = temp3 + "</tr>";
             }

@@ -100,7 +100,7 @@ namespace Project_Website.Controllers
                 html += "<tr class=\"" + class_item + "\">";
                 html += "<td class=\"checkbox_item\"><input type=\"checkbox\" class=\"select_item\" name=\"select_item\" value=\"" + item.ID + "\"/></td>";
                 html += "<td class=\"center\"><a href=\"" + Url.Action("Edit", "Manager_San_Pham", new { @id = item.ID }) + "\"><img width=\"80\" src=\"" + Project_Website.Helper.Setting.Name_Website() + item.Anh_dai_dien + "\" /></a></td>";
-                html += "<td class=\"center\" style=\"text-align:left\"><a href=\"" + Url.Action("Edit", "Manager_San_Pham", new { @id = item.ID }) + "\">" + item.Ten + "</a></td>";
+                html += "<td class=\"center\" style=\"text-align:left\"><a href=\"" + Url.Action("Edit", "Manager_San_Pham", new { @id = item.ID }) + "\">" + HttpUtility.HtmlEncode(item.Ten) + "</a></td>";
                 if (item.Tinh_trang_hang ==1 && item.Don_gia ==0)
                 {
                     html += "<td class=\"center\">Contact us</td>";
@@ -322,7 +322,7 @@ namespace Project_Website.Controllers
                 _DBContext.SaveChanges();
                 return RedirectToAction("Index", "Manager_San_Pham");
             }
-            return Create();
+            return Edit(id);
         }
         #endregion
 
@@ -445,6 +445,10 @@ namespace Project_Website.Controllers
                         var ticks = DateTime.Now.Ticks;
                         var ticks_string = ticks.ToString();
                         var extension = Path.GetExtension(Path.GetFileName(hpf.FileName));
+                        if (!l.Is_Image(extension))
+                        {
+                            continue;
+                        }
                         filename = Server.MapPath("~/File/Manager/Shop/" + folder_code + "/Album/" + code_color + "/" + filename + "_" + Length + "_" + ticks_string + extension);
                         var fileSavePath = "";
                         fileSavePath = Path.Combine(savedFileName, filename);
@@ -454,22 +458,23 @@ namespace Project_Website.Controllers
                         }
                         hpf.SaveAs(fileSavePath);
                         var name_hpf = DateTime.Now.ToString("ddMMyyyyhhmmss") + "_" + Length + "_" + ticks_string + extension;
+                        att = new Upload_Image_San_Pham();
                         att.NAME = originalDirectory;
                         var full_name = "File/Manager/Shop/" + folder_code + "/Album/" + code_color + "/" + DateTime.Now.ToString("ddMMyyyyhhmmss") + "_" + Length + "_" + ticks_string + extension;
                         att.All_File = full_name.ToString();
                         if (hpf.ContentLength > 1073741824)
                         {
-                            float filesizeGB = hpf.ContentLength / 1073741824;
+                            float filesizeGB = hpf.ContentLength / 1073741824f;
                             att.SIZE = filesizeGB.ToString() + " GB";
                         }
                         else if (hpf.ContentLength > 1048576)
                         {
-                            float filesizeMB = hpf.ContentLength / 1048576;
+                            float filesizeMB = hpf.ContentLength / 1048576f;
                             att.SIZE = filesizeMB.ToString() + " MB";
                         }
                         else if (hpf.ContentLength > 1024)
                         {
-                            float filesizeKB = hpf.ContentLength / 1024;
+                            float filesizeKB = hpf.ContentLength / 1024f;
                             att.SIZE = filesizeKB.ToString() + " KB";
                         }
                         att.ID_ForeignKey_SanPham = txt_id;
@@ -486,7 +491,7 @@ namespace Project_Website.Controllers
                     }
                 }
 
-                return Content("{\"name\":\"" + file[0].NAME + "\",\"type\":\"" + file[0].TYPE + "\",\"size\":\"" + file[0].SIZE.ToString() + "\"}", "application/json");
+                return Content("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(file[0].NAME) + "\",\"type\":\"" + file[0].TYPE + "\",\"size\":\"" + file[0].SIZE.ToString() + "\"}", "application/json");
             }
             catch (Exception ex)
             {
@@ -594,6 +599,10 @@ namespace Project_Website.Controllers
             foreach (var item in list_splq)
             {
                 var query = _DBContext.San_Phams.Where(sp => sp.Tinh_trang_xoa == false && sp.ID == item.ID_Lien_Quan).FirstOrDefault();
+                if (query == null)
+                {
+                    continue;
+                }
                 html += "<tr>";
                 html += "<td class=\"center\">";
                 html += "<img width=\"80\" src=\"" + query.Anh_dai_dien + "\" /></td>";
@@ -630,6 +639,10 @@ namespace Project_Website.Controllers
             foreach (var item in list_splq)
             {
                 var query = _DBContext.San_Phams.Where(sp => sp.Tinh_trang_xoa == false && sp.ID == item.ID_Lien_Quan).FirstOrDefault();
+                if (query == null)
+                {
+                    continue;
+                }
                 result += "<tr>";
                 result += "<td class=\"center\">";
                 result += "<img width=\"80\" src=\"" + query.Anh_dai_dien + "\" /></td>";
@@ -647,13 +660,13 @@ namespace Project_Website.Controllers
             string data = "";
             var query = _DBContext.San_Phams.Where(i => i.ID == id && i.Tinh_trang_xoa == false).FirstOrDefault();
             var query_color = _DBContext.Mau_San_Phams.Where(lc => lc.Tinh_trang_xoa == false && lc.ID_ForeignKey_SanPham == id).OrderBy(lc => lc.ID).ToList();
-            var list_color_first = _DBContext.Mau_San_Phams.Where(lc => lc.Tinh_trang_xoa == false && lc.ID_ForeignKey_SanPham == id).OrderBy(lc => lc.ID).FirstOrDefault();
+            var list_color_first = _DBContext.Mau_San_Phams.Where(lc => lc.Tinh_trang_xoa == false && lc.ID_ForeignKey_SanPham == id).OrderBy(lc => lc.ID).FirstOrDefault() ?? new Mau_San_Pham { Ma_mau = "" };
             var list_img = _DBContext.Upload_Image_San_Phams.Where(img => img.ID_ForeignKey_SanPham == list_color_first.ID).OrderByDescending(img => img.ID_Upload_File).ToList();
           
             data += "<div class=\"quickview_modal\">";
             data += "<div class=\"left_quickview_modal\">";
             data += "<div class=\"first_product\">";
-            data += " <img  class =\"cloudzoom\" id =\"zoom1\" src = \"" + Project_Website.Helper.Setting.Name_Website() + "/" + list_img.FirstOrDefault().All_File + "?w=438&h=613&mode=crop\"  data-cloudzoom =\"zoomImage: '" + Project_Website.Helper.Setting.Name_Website() + "/" + list_img.FirstOrDefault().All_File + "',zoomPosition:'inside', zoomOffsetX:0 \"/>";
+            data += " <img  class =\"cloudzoom\" id =\"zoom1\" src = \"" + Project_Website.Helper.Setting.Name_Website() + "/" + list_img.Select(img => img.All_File).FirstOrDefault() + "?w=438&h=613&mode=crop\"  data-cloudzoom =\"zoomImage: '" + Project_Website.Helper.Setting.Name_Website() + "/" + list_img.Select(img => img.All_File).FirstOrDefault() + "',zoomPosition:'inside', zoomOffsetX:0 \"/>";
             data += "</div>";
             data += "<div id=\"product-gallery\" class=\"list_product\">";
             foreach (var item in list_img)
@@ -718,7 +731,7 @@ namespace Project_Website.Controllers
             var list_img = _DBContext.Upload_Image_San_Phams.Where(img => img.ID_ForeignKey_SanPham == ID).OrderByDescending(img => img.ID_Upload_File).ToList();
 
             data += "<div class=\"first_product\">";
-            data += " <img  class =\"cloudzoom\" id =\"zoom1\" src = \"" + Project_Website.Helper.Setting.Name_Website() + "/" + list_img.FirstOrDefault().All_File + "?w=438&h=613&mode=crop\"  data-cloudzoom =\"zoomImage: '" + Project_Website.Helper.Setting.Name_Website() + "/" + list_img.FirstOrDefault().All_File + "',zoomPosition:'inside', zoomOffsetX:0 \"/>";
+            data += " <img  class =\"cloudzoom\" id =\"zoom1\" src = \"" + Project_Website.Helper.Setting.Name_Website() + "/" + list_img.Select(img => img.All_File).FirstOrDefault() + "?w=438&h=613&mode=crop\"  data-cloudzoom =\"zoomImage: '" + Project_Website.Helper.Setting.Name_Website() + "/" + list_img.Select(img => img.All_File).FirstOrDefault() + "',zoomPosition:'inside', zoomOffsetX:0 \"/>";
             data += "</div>";
             data += "<div id=\"product-gallery\" class=\"list_product\">";
             foreach (var item in list_img)

@@ -89,7 +89,7 @@ namespace Project_Website.Controllers
                 body += "<tr class=\"" + tt + "\">";
                 body += "<td class=\"checkbox_item\"><input type=\"checkbox\" class=\"select_item\" name=\"select_item\" value=\"" + item.ID + "\"/></td>";
                 body += "<td class=\"center\"><a href=\"" + Url.Action("Edit", "Manager_Tin_Tuc", new { id = item.ID }) + "\"><img width=\"80\" src=\"" + Helper.Setting.Name_Website() + item.Anh_dai_dien + "\" /></a></td>";
-                body += "<td class=\"center\" style=\"text-align:left\"><a href=\"" + Url.Action("Edit", "Manager_Tin_Tuc", new { id = item.ID }) + "\">" + item.Ten_vn + "</a></td>";
+                body += "<td class=\"center\" style=\"text-align:left\"><a href=\"" + Url.Action("Edit", "Manager_Tin_Tuc", new { id = item.ID }) + "\">" + HttpUtility.HtmlEncode(item.Ten_vn) + "</a></td>";
                 body += "<td class=\"center\">" + Helper.Menu.Menu_TinTuc(item.ID) + "</td>";
                 body += "</tr>";
             }
@@ -256,7 +256,7 @@ namespace Project_Website.Controllers
                 _DBContext.SaveChanges();
                 return RedirectToAction("Index", "Manager_Tin_Tuc");
             }
-            return Create();
+            return Edit(id);
         }
 
 
@@ -326,6 +326,10 @@ namespace Project_Website.Controllers
             {
                 //Lấy thông tin sản phẩm
                 var sanpham1 = _DBContext.San_Phams.Where(sp => sp.Tinh_trang_xoa == false && sp.ID == item.ID_Lien_Quan).FirstOrDefault();
+                if (sanpham1 == null)
+                {
+                    continue;
+                }
                 //Kết thúc
                 kq += "<tr>";
                 kq += "<td class=\"center\">";
@@ -375,6 +379,10 @@ namespace Project_Website.Controllers
             {
                 //Lấy thông tin sản phẩm
                 var sanpham1 = _DBContext.San_Phams.Where(sp => sp.Tinh_trang_xoa == false && sp.ID == item.ID_Lien_Quan).FirstOrDefault();
+                if (sanpham1 == null)
+                {
+                    continue;
+                }
                 //Kết thúc
                 kq += "<tr>";
                 kq += "<td class=\"center\">";
@@ -450,6 +458,10 @@ namespace Project_Website.Controllers
                             string name1 = DateTime.Now.ToString("ddMMyyyyhhmmss");
                             string name2 = DateTime.Now.Ticks.ToString();
                             string fileNameExtenstion = Path.GetExtension(Path.GetFileName(file.FileName));
+                            if (!l.Is_Image(fileNameExtenstion))
+                            {
+                                continue;
+                            }
                             var tempFileName = Server.MapPath("~/File/Manager/Lookbook/" + id + "/" + name1 + "_" + lengthz + "_" + name2 + fileNameExtenstion);
                             var fullPath = "";
 
@@ -460,24 +472,25 @@ namespace Project_Website.Controllers
                             file.SaveAs(fullPath);
                             var name = name1 + "_" + lengthz + "_" + name2 + fileNameExtenstion;
 
+                            upload = new Upload_Image_Lookbook();
                             upload.NAME = fileName;
                             var temp = "File/Manager/Lookbook/" + id + "/" + name1 + "_" + lengthz + "_" + name2 + fileNameExtenstion;
                             upload.All_File = temp.ToString();
                             if (file.ContentLength >= 1073741824)
                             {
-                                float floatz = file.ContentLength / 1073741824;
+                                float floatz = file.ContentLength / 1073741824f;
 
                                 upload.SIZE = floatz.ToString() + " GB";
                             }
                             else if (file.ContentLength >= 1048576)
                             {
-                                float floatz = file.ContentLength / 1048576;
+                                float floatz = file.ContentLength / 1048576f;
 
                                 upload.SIZE = floatz.ToString() + " MB";
                             }
                             else if (file.ContentLength >= 1024)
                             {
-                                float floatz = file.ContentLength / 1024;
+                                float floatz = file.ContentLength / 1024f;
                                 upload.SIZE = floatz.ToString() + " KB";
                             }
                             upload.ID_ForeignKey_Tin_Tuc = id;
@@ -516,6 +529,10 @@ namespace Project_Website.Controllers
                             string name1 = DateTime.Now.ToString("ddMMyyyyhhmmss");
                             string name2 = DateTime.Now.Ticks.ToString();
                             string fileNameExtenstion = Path.GetExtension(Path.GetFileName(file.FileName));
+                            if (!l.Is_Image(fileNameExtenstion))
+                            {
+                                continue;
+                            }
                             var tempFileName = Server.MapPath("~/File/Manager/Lookbook/" + id + "/" + name1 + "_" + lengthz + "_" + name2 + fileNameExtenstion);
                             var fullPath = "";
 
@@ -527,24 +544,25 @@ namespace Project_Website.Controllers
                             file.SaveAs(fullPath);
                             var name = name1 + "_" + lengthz + "_" + name2 + fileNameExtenstion;
 
+                            upload = new Upload_Image_Lookbook();
                             upload.NAME = fileName;
                             var temp = "File/Manager/Lookbook/" + id + "/" + name1 + "_" + lengthz + "_" + name2 + fileNameExtenstion;
                             upload.All_File = temp.ToString();
                             if (file.ContentLength >= 1073741824)
                             {
-                                float floatz = file.ContentLength / 1073741824;
+                                float floatz = file.ContentLength / 1073741824f;
 
                                 upload.SIZE = floatz.ToString() + " GB";
                             }
                             else if (file.ContentLength >= 1048576)
                             {
-                                float floatz = file.ContentLength / 1048576;
+                                float floatz = file.ContentLength / 1048576f;
 
                                 upload.SIZE = floatz.ToString() + " MB";
                             }
                             else if (file.ContentLength >= 1024)
                             {
-                                float floatz = file.ContentLength / 1024;
+                                float floatz = file.ContentLength / 1024f;
                                 upload.SIZE = floatz.ToString() + " KB";
                             }
                             upload.ID_ForeignKey_Tin_Tuc = id;
@@ -563,7 +581,7 @@ namespace Project_Website.Controllers
                     }
                 }
 
-                return Content("{\"name\":\"" + statuses[0].NAME + "\",\"type\":\"" + statuses[0].TYPE + "\",\"size\":\"" + statuses[0].SIZE.ToString() + "\"}", "application/json");
+                return Content("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(statuses[0].NAME) + "\",\"type\":\"" + statuses[0].TYPE + "\",\"size\":\"" + statuses[0].SIZE.ToString() + "\"}", "application/json");
             }
             catch (Exception e)
             {

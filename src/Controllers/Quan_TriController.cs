@@ -229,7 +229,7 @@ namespace Project_Website.Controllers
                 _DBContext.SaveChanges();
                 return RedirectToAction("Index", "Quan_Tri");
             }
-            return Create();
+            return Edit(id);
 
         }
         #endregion

@@ -9,6 +9,7 @@ using System.Data.Entity.Infrastructure;
 using PagedList;
 using System.Collections.Generic;
 using System.Linq;
+using System.Configuration;
 
 namespace Project_Website.Models
 {
@@ -85,6 +86,12 @@ namespace Project_Website.Models
         }
  
 
+        //Album uploads keep image files only
+        public bool Is_Image(string extension)
+        {
+            return new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp" }.Contains(extension.ToLower());
+        }
+
         //Function encrypt & decrypt pasword
         public string EncryptText(string toEncrypt, bool useHashing)
         {
@@ -93,11 +100,11 @@ namespace Project_Website.Models
             if (useHashing)
             {
                 MD5CryptoServiceProvider hashmd5 = new MD5CryptoServiceProvider();
-                keyArray = hashmd5.ComputeHash(System.Text.Encoding.UTF8.GetBytes("<ENCRYPTION_KEY>"));
+                keyArray = hashmd5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(ConfigurationManager.AppSettings["EncryptionKey"]));
             }
             else
             {
-                keyArray = System.Text.Encoding.UTF8.GetBytes("<ENCRYPTION_KEY>");
+                keyArray = System.Text.Encoding.UTF8.GetBytes(ConfigurationManager.AppSettings["EncryptionKey"]);
             }
 
             TripleDESCryptoServiceProvider tdes = new TripleDESCryptoServiceProvider();
@@ -118,11 +125,11 @@ namespace Project_Website.Models
             if (useHashing)
             {
                 MD5CryptoServiceProvider hashmd5 = new MD5CryptoServiceProvider();
-                keyArray = hashmd5.ComputeHash(System.Text.Encoding.UTF8.GetBytes("<ENCRYPTION_KEY>"));
+                keyArray = hashmd5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(ConfigurationManager.AppSettings["EncryptionKey"]));
             }
             else
             {
-                keyArray = System.Text.Encoding.UTF8.GetBytes("<ENCRYPTION_KEY>");
+                keyArray = System.Text.Encoding.UTF8.GetBytes(ConfigurationManager.AppSettings["EncryptionKey"]);
             }
 
             TripleDESCryptoServiceProvider tdes = new TripleDESCryptoServiceProvider();
