@@ -32,7 +32,7 @@ namespace Project_Website.Controllers
         [RouteAttribute("lookbook/{alias}/")]
         public ActionResult Detail(string alias)
         {
-            Tin_Tuc tintuc = _DBContext.Tin_Tucs.FirstOrDefault(o => o.Slug_vn == alias);
+            Tin_Tuc tintuc = _DBContext.Tin_Tucs.FirstOrDefault(o => o.Tinh_trang_xoa == false && o.Slug_vn == alias);
             if (tintuc == null)
             {
                 return RedirectToAction("Not_Found", "Page");

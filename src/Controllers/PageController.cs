@@ -24,7 +24,7 @@ namespace Project_Website.Controllers
         {
             {
                 var pages = (from o in _DBContext.Pages
-                             where o.Slug_vn == alias
+                             where o.Tinh_trang_xoa == false && o.Slug_vn == alias
                              select o).FirstOrDefault();
 
                 if (pages == null)

@@ -31,8 +31,11 @@ namespace Project_Website.Controllers
         public ActionResult Categories(int? page, string category_name)
         {
             var thumuc = _DBContext.Danh_Mucs.FirstOrDefault(o => o.Slug_vn == category_name);
-            // FirstOrDefault gives null for an unknown slug, so this line throws and no empty page
-            // is shown.
+            // An unknown slug goes to the not-found page.
+            if (thumuc == null)
+            {
+                return RedirectToAction("Not_Found", "Page");
+            }
             ViewBag.hienthi_thumuc = thumuc.Ten_vn;
             ViewBag.hienthi_id = thumuc.ID;
 
@@ -50,9 +53,13 @@ namespace Project_Website.Controllers
         [Route("our-services/{category_name}/{alias}/")]
         public ActionResult Detail_Services(string alias)
         {
-            // The alias is matched against the slug alone; deleted articles are not excluded here,
-            // and an unknown alias passes null to the view.
-            var showDetail = _DBContext.Tin_Tucs.FirstOrDefault(o => o.Slug_vn == alias);
+            // The alias is matched against the slug of an undeleted article; an unknown alias goes
+            // to the not-found page.
+            var showDetail = _DBContext.Tin_Tucs.FirstOrDefault(o => o.Tinh_trang_xoa == false && o.Slug_vn == alias);
+            if (showDetail == null)
+            {
+                return RedirectToAction("Not_Found", "Page");
+            }
 
             return View(showDetail);
         }

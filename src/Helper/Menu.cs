@@ -25,7 +25,7 @@ namespace Project_Website.Helper
             List<Danh_Muc> list_1 = db.Danh_Mucs.Where(dm => dm.Tinh_trang_xoa == false && dm.Vi_tri_menu == 1 && dm.ID_menu_cap== 0).OrderBy(dm => dm.ID).ToList();
             foreach (Danh_Muc item_1 in list_1)
             {
-                str += "<li class=\"parent dropdown\"><a <a class=\"dropdown-toggle\" data-toggle=\"dropdown\" href=\"" + Project_Website.Helper.Setting.Name_Website() + "/shop/" + item_1.Slug_vn + "\"><span class=\"menu-title\">" + item_1.Ten_vn + "</span><b class=\"caret\"></b></a>";
+                str += "<li class=\"parent dropdown\"><a class=\"dropdown-toggle\" data-toggle=\"dropdown\" href=\"" + Project_Website.Helper.Setting.Name_Website() + "/shop/" + item_1.Slug_vn + "\"><span class=\"menu-title\">" + item_1.Ten_vn + "</span><b class=\"caret\"></b></a>";
                 // Only one level under each top item is rendered, because List_Tree_Show_Danh_Muc
                 // does not recurse.
                 str += List_Tree_Show_Danh_Muc(item_1.ID);
@@ -149,7 +149,7 @@ namespace Project_Website.Helper
         public static string Name_Menu_Catalog_TinTuc(int id)
         {
 			SystemDBContext db = new SystemDBContext();
-            var tin_tuc = db.Tin_Tucs.Where(i => i.Tinh_trang_xoa == false && i.ID == id).FirstOrDefault();
+            var tin_tuc = db.Tin_Tucs.Where(i => i.Tinh_trang_xoa == false && i.ID == id).FirstOrDefault() ?? new Tin_Tuc { Code = "" };
             string catalog = "";
             var menu = db.Danh_Mucs.Select(mn => mn).ToList();
             var danhmuc = tin_tuc.Code.Split(',');
@@ -159,7 +159,7 @@ namespace Project_Website.Helper
                 {
                     if (item == item1.Code)
                     {
-                        catalog = item1.Slug_vn;
+                        catalog = item1.Ten_vn;
                         break;
                     }
                 }
@@ -168,12 +168,13 @@ namespace Project_Website.Helper
             return catalog;
         }
         /// <summary>
-        /// Returns the same value as Name_Menu_Catalog_TinTuc.
+        /// Returns the slug of the last category that matches the article's Code list, or "" when
+        /// none match.
         /// </summary>
         public static string Menu_Catalog_TinTuc(int id)
         {
 			SystemDBContext db = new SystemDBContext();
-            var tin_tuc = db.Tin_Tucs.Where(i => i.Tinh_trang_xoa == false && i.ID == id).FirstOrDefault();
+            var tin_tuc = db.Tin_Tucs.Where(i => i.Tinh_trang_xoa == false && i.ID == id).FirstOrDefault() ?? new Tin_Tuc { Code = "" };
             string catalog = "";
             var menu = db.Danh_Mucs.Select(mn => mn).ToList();
             var danhmuc = tin_tuc.Code.Split(',');
@@ -198,7 +199,7 @@ namespace Project_Website.Helper
         public static string Menu_TinTuc(int id)
         {
 			SystemDBContext db = new SystemDBContext();
-            var tin_tuc = db.Tin_Tucs.Where(i => i.Tinh_trang_xoa == false && i.ID == id).FirstOrDefault();
+            var tin_tuc = db.Tin_Tucs.Where(i => i.Tinh_trang_xoa == false && i.ID == id).FirstOrDefault() ?? new Tin_Tuc { Code = "" };
             string catalog = "";
             var menu = db.Danh_Mucs.Select(mn => mn).ToList();
             var danhmuc = tin_tuc.Code.Split(',');
@@ -276,14 +277,13 @@ namespace Project_Website.Helper
             return str;
         }
         /// <summary>
-        /// Same tree as Create_SanPham, but with the product's codes ticked. Whenever the position
-        /// has root categories, id_post must name an undeleted product, because post is read
-        /// without a null check.
+        /// Same tree as Create_SanPham, but with the product's codes ticked. When no undeleted
+        /// product has id_post, nothing is ticked.
         /// </summary>
         public static string Edit_Menu_SanPham(int parent = 0, int id = 0,int id_post=0)
         {
 			SystemDBContext db = new SystemDBContext();
-            var post = db.San_Phams.Where(i => i.Tinh_trang_xoa == false && i.ID == id_post).FirstOrDefault();
+            var post = db.San_Phams.Where(i => i.Tinh_trang_xoa == false && i.ID == id_post).FirstOrDefault() ?? new San_Pham { Code = "" };
             List<Danh_Muc> list = db.Danh_Mucs.Where(dm => dm.Tinh_trang_xoa == false && dm.Vi_tri_menu == id).ToList();
             string str = "";
             str += "<ul class=\"menu\">";
@@ -316,7 +316,7 @@ namespace Project_Website.Helper
         public static string Name_Menu_Catalog_SanPham(int id)
         {
 			SystemDBContext db = new SystemDBContext();
-            var san_pham = db.San_Phams.Where(i => i.Tinh_trang_xoa == false && i.ID == id).FirstOrDefault();
+            var san_pham = db.San_Phams.Where(i => i.Tinh_trang_xoa == false && i.ID == id).FirstOrDefault() ?? new San_Pham { Code = "" };
             string catalog = "";
             var menu = db.Danh_Mucs.Select(mn => mn).ToList();
             var danhmuc = san_pham.Code.Split(',');
@@ -341,7 +341,7 @@ namespace Project_Website.Helper
         public static string Menu_Catalog_SanPham(int id)
         {
 			SystemDBContext db = new SystemDBContext();
-            var san_pham = db.San_Phams.Where(i => i.Tinh_trang_xoa == false && i.ID == id).FirstOrDefault();
+            var san_pham = db.San_Phams.Where(i => i.Tinh_trang_xoa == false && i.ID == id).FirstOrDefault() ?? new San_Pham { Code = "" };
             string catalog = "";
             var menu = db.Danh_Mucs.Select(mn => mn).ToList();
             var danhmuc = san_pham.Code.Split(',');
@@ -365,7 +365,7 @@ namespace Project_Website.Helper
         public static string Menu_SanPham(int id)
         {
 			SystemDBContext db = new SystemDBContext();
-            var san_pham = db.San_Phams.Where(i => i.Tinh_trang_xoa == false && i.ID == id).FirstOrDefault();
+            var san_pham = db.San_Phams.Where(i => i.Tinh_trang_xoa == false && i.ID == id).FirstOrDefault() ?? new San_Pham { Code = "" };
             string catalog = "";
             var menu = db.Danh_Mucs.Select(mn => mn).ToList();
             var danhmuc = san_pham.Code.Split(',');
@@ -403,7 +403,7 @@ namespace Project_Website.Helper
             }
             else
             {
-                var post = db.San_Phams.Where(i => i.Tinh_trang_xoa == false && i.ID == id_post).FirstOrDefault();
+                var post = db.San_Phams.Where(i => i.Tinh_trang_xoa == false && i.ID == id_post).FirstOrDefault() ?? new San_Pham { Size = "" };
                 List<Size> list = db.Sizes.Where(dm => dm.Tinh_trang_xoa == false).ToList();
                 if (show)
                 {
