@@ -20,12 +20,15 @@ namespace Project_Website.Tests
         }
 
         [Fact]
-        public void Dashboard_counts_an_unread_order()
+        public void Dashboard_counts_an_unread_order_and_a_contact_of_today()
         {
             var admin = site.Admin();
             var before = NewOrders(admin);
             Order(Site.Unique("buyer"));
             Assert.Equal(before + 1, NewOrders(admin));
+            var contacts = int.Parse(Regex.Match(site.Text(admin, "/Admin"), @"New contacts: (\d+)").Groups[1].Value);
+            site.Sql("insert into Contacts (Ngay_tao, Tinh_trang_xoa) values (datetime('now', 'localtime', 'start of day'), 0)");
+            Assert.Contains("New contacts: " + (contacts + 1), site.Text(admin, "/Admin"));
         }
 
         [Fact]
@@ -41,6 +44,8 @@ namespace Project_Website.Tests
             Assert.Contains("<td colspan=\"4\">Total</td><td class=\"center\">450,000</td>", html);
             site.Text(admin, "/Manager_Order/Detail/" + order);
             Assert.Equal("QT00001,", site.Sql("select Nguoi_doc from Orders where ID = @p0", order));
+            site.Sql("update San_Phams set Tinh_trang_xoa = 1 where ID = @p0", product);
+            Assert.Contains("<td colspan=\"4\">Total</td><td class=\"center\">450,000</td>", site.Text(admin, "/Manager_Order/Detail/" + order));
         }
 
         [Fact]
@@ -48,6 +53,7 @@ namespace Project_Website.Tests
         {
             var admin = site.Admin();
             var name = Site.Unique("Shop");
+            site.Refused("/Manager_InfoWebsite/Edit", "txt_input_ten", name);
             site.Post(admin, "/Manager_InfoWebsite/Edit", "thumbnail_input", "/logo.png", "txt_input_ten", name, "txt_input_mota", "m",
                 "txt_input_email", "e", "txt_input_diachi", "d", "txt_input_phone", "p", "txt_input_facebook", "f", "txt_input_googleplus", "g",
                 "txt_input_twitter", "t", "txt_input_instagram", "i", "txt_input_youtube", "y", "txt_input_pinterest", "pi",
@@ -68,6 +74,7 @@ namespace Project_Website.Tests
             {
                 var box = "name=\"select_item\" value=\"" + list.ID + "\"";
                 Assert.Contains(box, site.Text(admin, list.Path));
+                site.Refused(list.Path + "/Delete", "select_item", list.ID.ToString());
                 site.Post(admin, list.Path + "/Delete", "select_item", list.ID.ToString());
                 Assert.DoesNotContain(box, site.Text(admin, list.Path));
             }

@@ -22,6 +22,9 @@ namespace Project_Website.Tests
             var id = site.Sql("select ID from Danh_Mucs where Ten_vn = @p0", "Giày Đẹp " + hex);
             Assert.Equal(code + "|giay-dep-" + hex + "|" + parent, site.Sql("select Code || '|' || Slug_vn || '|' || ID_menu_cap from Danh_Mucs where ID = @p0", id));
 
+            site.Refused("/Manager_Danh_Muc/Create", "txt_input_ten_vn", "Giày Đẹp " + hex, "select_loaimenu", "1", "Thumbnail_Input", "");
+            site.Refused("/Manager_Danh_Muc/Edit/" + id, "txt_input_ten_vn", "x", "txt_input_slug_vn", "x", "select_loaimenu", "1", "Thumbnail_Input", "");
+            site.Refused("/Manager_Danh_Muc/Delete", "select_item", id.ToString());
             var box = "name=\"select_item\" value=\"" + id + "\"/>Giày Đẹp " + hex;
             Assert.Contains(box, site.Text(admin, "/Manager_Danh_Muc"));
             var json = site.PostText(admin, "/Manager_Danh_Muc/Laydm_theoloai", "id_vitri", "1", "id_menu_cap", parent.ToString());
@@ -44,6 +47,9 @@ namespace Project_Website.Tests
             site.Post(admin, "/Manager_Custom_Menu/Create", "txt_input_ten", sub, "txt_input_link", "/sub", "select_loaimenu", "2", "select_vitrimenu", "3", "select_vitrisubmenu", parent.ToString());
             var id = site.Sql("select ID from Custom_Menus where Ten = @p0", sub);
 
+            site.Refused("/Manager_Custom_Menu/Create", "txt_input_ten", sub, "txt_input_link", "/v", "select_loaimenu", "2", "select_vitrimenu", "3", "select_vitrisubmenu", "0");
+            site.Refused("/Manager_Custom_Menu/Edit/" + id, "txt_input_ten", "v", "txt_input_link", "/v", "select_loaimenu", "2", "select_vitrimenu", "3", "select_vitrisubmenu", "0");
+            site.Refused("/Manager_Custom_Menu/Delete", "select_item", id.ToString());
             var tree = site.Text(admin, "/Manager_Custom_Menu");
             Assert.Contains(top + "</a><ul class=\"tree_menu\"><li><a href=\"/Manager_Custom_Menu/Edit/" + id + "\">", tree);
             Assert.Contains("{\"Selected\":false,\"Text\":\"" + sub + "\",\"Value\":\"" + id + "\"}", site.Text(admin, "/Manager_Custom_Menu/Laysubmenu_menu?Id=2"));
@@ -64,6 +70,9 @@ namespace Project_Website.Tests
             site.Post(admin, "/Manager_Banner/Create", fields(name));
             var id = site.Sql("select ID from Banners where Ten = @p0", name);
             Assert.Equal("0|1", site.Sql("select Style || '|' || Vi_tri from Banners where ID = @p0", id));
+            site.Refused("/Manager_Banner/Create", fields(name));
+            site.Refused("/Manager_Banner/Edit/" + id, fields(name + "v"));
+            site.Refused("/Manager_Banner/Delete", "select_item", id.ToString());
             var home = site.Text(site.Client(), "/");
             Assert.InRange(home.IndexOf("<h2>" + name + "</h2>"), home.IndexOf("slide_home"), home.IndexOf("banner_home"));
 
@@ -83,6 +92,9 @@ namespace Project_Website.Tests
                 "txt_input_tenbutton", "b", "txt_input_link", "http://partner.example", "Thumbnail_Input", "/p.png" };
             site.Post(admin, "/Manager_Logo/Create", fields(name));
             var id = site.Sql("select ID from Logos where Ten = @p0", name);
+            site.Refused("/Manager_Logo/Create", fields(name));
+            site.Refused("/Manager_Logo/Edit/" + id, fields(name + "v"));
+            site.Refused("/Manager_Logo/Delete", "select_item", id.ToString());
             Assert.Contains(name, site.Text(site.Client(), "/principals/"));
             site.Post(admin, "/Manager_Logo/Edit/" + id, fields(name + "x"));
             Assert.Contains(name + "x", site.Text(site.Client(), "/principals/"));

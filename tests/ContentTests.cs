@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using Xunit;
 
@@ -19,7 +21,13 @@ namespace Project_Website.Tests
                 "txt_mota", "m", "editor_post_main", "<p>Returns in 30 days</p>", "Luu_tam", "false");
             var id = site.Sql("select ID from Pages where Slug_vn = @p0", "chinh-sach-doi-tra-" + hex);
             Assert.Contains("<p>Returns in 30 days</p>", site.Text(site.Client(), "/page/chinh-sach-doi-tra-" + hex + "/"));
-            Assert.Contains("Chính Sách Đổi Trả " + hex, site.PostText(admin, "/Manager_Page/Search", "title", hex));
+            Assert.Contains("Chính Sách Đổi Trả " + hex, WebUtility.HtmlDecode(site.PostText(admin, "/Manager_Page/Search", "title", hex)));
+            site.Sql("insert into Pages (Slug_vn, Ten_vn, Luu_tam, Tinh_trang_xoa) values (@p0, @p1, 0, 0)", "x" + hex, "<i>" + hex + "</i>");
+            Assert.Contains("&lt;i&gt;" + hex, site.PostText(admin, "/Manager_Page/Search", "title", hex));
+            site.Refused("/Manager_Page/Search", "title", hex);
+            site.Refused("/Manager_Page/Create", "title_post", hex, "Luu_tam", "false");
+            site.Refused("/Manager_Page/Edit/" + id, "title_post", "x", "txt_ngaytao", "2025-05-06", "Luu_tam", "false");
+            site.Refused("/Manager_Page/Delete", "select_item", id.ToString());
 
             site.Post(admin, "/Manager_Page/Edit/" + id, "title_post", "Returns " + hex, "txt_slug", "returns-" + hex, "txt_ngaytao", "2025-05-06 07:08:09",
                 "Thumbnail_Input", "/p.png", "txt_mota", "m", "editor_post_main", "x", "Luu_tam", "true", "Luu_tam", "false");
@@ -27,6 +35,7 @@ namespace Project_Website.Tests
             Assert.Contains("value=\"2025-05-06 07:08:09\"", site.Text(admin, "/Manager_Page/Edit/" + id));
             site.Post(admin, "/Manager_Page/Delete", "select_item", id.ToString());
             Assert.DoesNotContain("value=\"" + id + "\"", site.Text(admin, "/Manager_Page"));
+            site.NotFound("/page/returns-" + hex + "/");
         }
 
         [Fact]
@@ -44,6 +53,12 @@ namespace Project_Website.Tests
             Assert.Equal(code + ",", site.Sql("select Code from Tin_Tucs where ID = @p0", id));
             Assert.Contains("/our-services/" + category + "/" + title + "/", site.Text(site.Client(), "/our-services/" + category + "/"));
             Assert.Contains(title, site.PostText(admin, "/Manager_Tin_Tuc/Search", "title", title));
+            site.Sql("insert into Tin_Tucs (Code, Slug_vn, Ten_vn, Loai_tin, Luu_tam, Tinh_trang_xoa) values ('', @p0, @p1, 0, 0, 0)", "x" + title, "<i>" + title + "</i>");
+            Assert.Contains("&lt;i&gt;" + title, site.PostText(admin, "/Manager_Tin_Tuc/Search", "title", title));
+            site.Refused("/Manager_Tin_Tuc/Search", "title", title);
+            site.Refused("/Manager_Tin_Tuc/Create", "title_post", title, "Luu_tam", "false", "check_menu", "false");
+            site.Refused("/Manager_Tin_Tuc/Edit/" + id, "title_post", "x", "txt_ngaytao", "2025-01-02", "Luu_tam", "false", "check_menu", "false");
+            site.Refused("/Manager_Tin_Tuc/Delete", "select_item", id.ToString());
 
             site.Post(admin, "/Manager_Tin_Tuc/Edit/" + id, "title_post", title + "x", "slug_post", title + "x", "txt_ngaytao", "2025-01-02 03:04:05",
                 "Thumbnail_Input", "", "txt_mota", "m", "editor_post_main", "body", "Luu_tam", "false", "check_menu", "false", "check_menu", code);
@@ -64,7 +79,11 @@ namespace Project_Website.Tests
             Assert.Contains("\"message\":\"Success\"", first);
             Assert.Contains(name, first);
             Assert.Contains("\"message\":\"Error\"", site.PostText(admin, "/Manager_Tin_Tuc/Add_SanPham_LienQuan", "ID", article.ToString(), "IDSPLQ", product.ToString()));
+            site.Refused("/Manager_Tin_Tuc/Add_SanPham_LienQuan", "ID", article.ToString(), "IDSPLQ", product.ToString());
             var row = site.Sql("select ID from San_Pham_Lien_Quans where ID_San_Pham = @p0 and PhanLoai = 2", article);
+            site.Refused("/Manager_Tin_Tuc/Delete_SanPham_LienQuan", "id", row.ToString());
+            site.Sql("update San_Phams set Tinh_trang_xoa = 1 where ID = @p0", product);
+            Assert.Contains("\"message\":\"Error\"", site.PostText(admin, "/Manager_Tin_Tuc/Add_SanPham_LienQuan", "ID", article.ToString(), "IDSPLQ", product.ToString()));
             Assert.DoesNotContain(name, site.PostText(admin, "/Manager_Tin_Tuc/Delete_SanPham_LienQuan", "id", row.ToString()));
             Assert.Equal(true, site.Sql("select Tinh_trang_xoa from San_Pham_Lien_Quans where ID = @p0", row));
         }
@@ -74,17 +93,21 @@ namespace Project_Website.Tests
         {
             var admin = site.Admin();
             var article = site.Sql("insert into Tin_Tucs (Code, Slug_vn, Ten_vn, Loai_tin, Luu_tam, Tinh_trang_xoa) values ('MN00022,', @p0, @p0, 0, 0, 0); select last_insert_rowid()", Site.Unique("look"));
-            var form = new MultipartFormDataContent();
-            form.Add(new ByteArrayContent(new byte[3000]), "files", "look.jpg");
-            Assert.Contains("\"size\":\"3000\"", admin.PostAsync(site.Url + "/Manager_Tin_Tuc/Upload_Album_Lookbook/" + article, form).Result.Content.ReadAsStringAsync().Result);
+            var url = site.Url + "/Manager_Tin_Tuc/Upload_Album_Lookbook/" + article;
+            Func<string, MultipartFormDataContent> form = name => new MultipartFormDataContent { { new ByteArrayContent(new byte[3000]), "files", name } };
+            Assert.Equal("/Admin/Login", site.Client().PostAsync(url, form("look.jpg")).Result.Headers.Location.OriginalString);
+            admin.PostAsync(url, form("look.aspx")).Wait();
+            Assert.Null(site.Sql("select ID_Upload_File from Upload_Image_Lookbooks where ID_ForeignKey_Tin_Tuc = @p0", article));
+            Assert.Contains("\"size\":\"3000\"", admin.PostAsync(url, form("look.jpg")).Result.Content.ReadAsStringAsync().Result);
             var image = site.Sql("select ID_Upload_File from Upload_Image_Lookbooks where ID_ForeignKey_Tin_Tuc = @p0", article);
             var file = (string)site.Sql("select All_File from Upload_Image_Lookbooks where ID_Upload_File = @p0", image);
             Assert.StartsWith("File/Manager/Lookbook/" + article + "/", file);
-            Assert.Equal("2 KB", site.Sql("select SIZE from Upload_Image_Lookbooks where ID_Upload_File = @p0", image));
+            Assert.Equal("2.929688 KB", site.Sql("select SIZE from Upload_Image_Lookbooks where ID_Upload_File = @p0", image));
             Assert.Equal(3000, new FileInfo(Path.Combine(site.Folder, file)).Length);
             Assert.Contains("class=\"gallery-delete\" id=\"" + image + "\"", site.Text(admin, "/Manager_Tin_Tuc/Edit/" + article));
             Assert.Contains("<img src=\"/" + file + "\"", site.Text(site.Client(), "/Gallery/Album/" + article));
 
+            site.Refused("/Manager_Tin_Tuc/Delete_Album_Lookbook", "id", image.ToString());
             site.PostText(admin, "/Manager_Tin_Tuc/Delete_Album_Lookbook", "id", image.ToString());
             Assert.False(File.Exists(Path.Combine(site.Folder, file)));
             Assert.Null(site.Sql("select ID_Upload_File from Upload_Image_Lookbooks where ID_Upload_File = @p0", image));

@@ -40,6 +40,7 @@ namespace Project_Website.Tests
             Assert.Null(site.Sql("select ID from Quan_Tris where Email = @p0", email));
 
             fields[11] = "pw";
+            site.Refused("/Quan_Tri/Create", fields);
             var code = site.NextCode("Quan_Tris", "QT");
             Assert.Equal(HttpStatusCode.Found, site.Post(admin, "/Quan_Tri/Create", fields).StatusCode);
             Assert.Equal(code, site.Sql("select Code from Quan_Tris where Email = @p0", email));
@@ -49,6 +50,10 @@ namespace Project_Website.Tests
             fields[1] = "Lan Anh";
             site.Post(admin, "/Quan_Tri/Edit/" + id, fields);
             Assert.Equal("Lan Anh", site.Sql("select Ho_ten from Quan_Tris where ID = @p0", id));
+            fields[1] = "";
+            var again = WebUtility.HtmlDecode(site.PostText(admin, "/Quan_Tri/Edit/" + id, fields));
+            Assert.Contains("Nhập họ và tên", again);
+            Assert.Contains("value=\"Lan Anh\"", again);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -26,6 +27,7 @@ namespace Project_Website.Tests
             string[] fields = { "title_post", name, "Thumbnail_Input", "/s.png", "editor_post_main", "x", "txt_giasp", "300000", "txt_soluong", "4",
                 "txt_giakhuyenmai", "0", "select_tinhtrang", "1", "Luu_tam", "false", "select_item", "false", "select_item", "MN70001",
                 "txt_size", "false", "txt_size", "M", "txt_size", "L" };
+            site.Refused("/Manager_San_Pham/Create", fields);
             var created = site.Post(admin, "/Manager_San_Pham/Create", fields);
             var id = site.Sql("select ID from San_Phams where Ten = @p0", name);
             Assert.Equal("/Manager_San_Pham/Edit/" + id, created.Headers.Location.OriginalString);
@@ -43,8 +45,15 @@ namespace Project_Website.Tests
             site.Post(admin, "/Manager_San_Pham/Edit/" + id, new[] { "txt_slug", name, "txt_ngaytao", "2025-03-04 05:06:07" }.Concat(fields).ToArray());
             Assert.Equal(350000.0, site.Sql("select Don_gia from San_Phams where ID = @p0", id));
             Assert.Contains(name, site.PostText(admin, "/Manager_San_Pham/Search", "title", name));
+            var marked = Site.Unique("Mark");
+            Product("<i>" + marked + "</i>");
+            Assert.Contains("&lt;i&gt;" + marked, site.PostText(admin, "/Manager_San_Pham/Search", "title", marked));
+            site.Refused("/Manager_San_Pham/Search", "title", name);
+            site.Refused("/Manager_San_Pham/Edit/" + id, new[] { "txt_slug", "x", "txt_ngaytao", "2025-03-04" }.Concat(fields).ToArray());
+            site.Refused("/Manager_San_Pham/Delete", "select_item", id.ToString());
             site.Post(admin, "/Manager_San_Pham/Delete", "select_item", id.ToString());
             Assert.DoesNotContain(name, site.Text(admin, "/Manager_San_Pham"));
+            Assert.Contains("value=\"S\"/>S", site.Text(admin, "/Manager_San_Pham/Edit/" + id));
         }
 
         [Fact]
@@ -53,25 +62,30 @@ namespace Project_Website.Tests
             var admin = site.Admin();
             var product = Product(Site.Unique("folder"));
             var colour = Site.Unique("Red");
+            site.Refused("/Manager_San_Pham/Create_Color", "txt_input_tenmau", colour, "txt_input_mamau", "ff0000", "txt_input_idpost", product.ToString());
             site.Post(admin, "/Manager_San_Pham/Create_Color", "txt_input_tenmau", colour, "txt_input_mamau", "ff0000", "txt_input_idpost", product.ToString());
             var id = site.Sql("select ID from Mau_San_Phams where Ten_mau = @p0", colour);
             Assert.Contains("txt_mamau\" value=\"ff0000\"", site.Text(admin, "/Manager_San_Pham/Upload_Album_San_Pham?ID_SanPham=" + product + "&ID_Mau=" + id));
 
-            var form = new MultipartFormDataContent();
-            form.Add(new StringContent(id.ToString()), "txt_id");
-            form.Add(new StringContent((string)site.Sql("select Folder from San_Phams where ID = @p0", product)), "txt_code_folder");
-            form.Add(new StringContent("ff0000"), "txt_mamau");
-            form.Add(new ByteArrayContent(new byte[5000]), "files", "red.jpg");
-            admin.PostAsync(site.Url + "/Manager_San_Pham/Upload_Album_San_Pham", form).Wait();
+            Func<string, MultipartFormDataContent> form = name => new MultipartFormDataContent {
+                { new StringContent(id.ToString()), "txt_id" }, { new StringContent((string)site.Sql("select Folder from San_Phams where ID = @p0", product)), "txt_code_folder" },
+                { new StringContent("ff0000"), "txt_mamau" }, { new ByteArrayContent(new byte[5000]), "files", name } };
+            var url = site.Url + "/Manager_San_Pham/Upload_Album_San_Pham";
+            Assert.Equal("/Admin/Login", site.Client().PostAsync(url, form("red.jpg")).Result.Headers.Location.OriginalString);
+            admin.PostAsync(url, form("red.aspx")).Wait();
+            Assert.Null(site.Sql("select ID_Upload_File from Upload_Image_San_Phams where ID_ForeignKey_SanPham = @p0", id));
+            admin.PostAsync(url, form("red.jpg")).Wait();
             var image = site.Sql("select ID_Upload_File from Upload_Image_San_Phams where ID_ForeignKey_SanPham = @p0", id);
             var file = (string)site.Sql("select All_File from Upload_Image_San_Phams where ID_Upload_File = @p0", image);
             Assert.StartsWith("File/Manager/Shop/" + site.Sql("select Folder from San_Phams where ID = @p0", product) + "/Album/ff0000/", file);
             Assert.Equal(5000, new FileInfo(Path.Combine(site.Folder, file)).Length);
             Assert.Contains("class=\"gallery-delete\" id=\"" + image + "\"", site.Text(admin, "/Manager_San_Pham/Edit/" + product));
 
+            site.Refused("/Manager_San_Pham/Delete_Album_San_Pham", "id", image.ToString());
             site.Post(admin, "/Manager_San_Pham/Delete_Album_San_Pham", "id", image.ToString());
             Assert.False(File.Exists(Path.Combine(site.Folder, file)));
             Assert.Null(site.Sql("select ID_Upload_File from Upload_Image_San_Phams where ID_Upload_File = @p0", image));
+            site.Refused("/Manager_San_Pham/Delete_Color", "id", id.ToString());
             site.Post(admin, "/Manager_San_Pham/Delete_Color", "id", id.ToString());
             Assert.DoesNotContain(colour, site.Text(admin, "/Manager_San_Pham/Edit/" + product));
         }
@@ -87,7 +101,11 @@ namespace Project_Website.Tests
             var again = site.PostText(admin, "/Manager_San_Pham/Add_SanPham_LienQuan", "ID", product.ToString(), "IDSPLQ", related.ToString());
             Assert.Contains("\"message\":\"Error\"", again);
             Assert.Contains(name, again);
+            site.Refused("/Manager_San_Pham/Add_SanPham_LienQuan", "ID", product.ToString(), "IDSPLQ", related.ToString());
             var row = site.Sql("select ID from San_Pham_Lien_Quans where ID_San_Pham = @p0 and PhanLoai = 1", product);
+            site.Refused("/Manager_San_Pham/Delete_SanPham_LienQuan", "id", row.ToString());
+            site.Sql("update San_Phams set Tinh_trang_xoa = 1 where ID = @p0", related);
+            Assert.Contains("\"message\":\"Error\"", site.PostText(admin, "/Manager_San_Pham/Add_SanPham_LienQuan", "ID", product.ToString(), "IDSPLQ", related.ToString()));
             Assert.DoesNotContain(name, site.PostText(admin, "/Manager_San_Pham/Delete_SanPham_LienQuan", "id", row.ToString()));
         }
 
@@ -105,6 +123,8 @@ namespace Project_Website.Tests
             Assert.Contains("Load_ViewCL(\\u0027" + colour + "\\u0027)", detail);
             Assert.Contains("\\u003cli\\u003e\\u003cspan\\u003eS\\u003c/span\\u003e\\u003c/li\\u003e\\u003cli\\u003e\\u003cspan\\u003eL\\u003c/span\\u003e", detail);
             Assert.Contains("/File/green.jpg", site.PostText(admin, "/Manager_San_Pham/View_Color", "ID", colour.ToString()));
+            var plain = Site.Unique("Plain");
+            Assert.Contains(plain + "\\u003c/h2\\u003e", site.PostText(admin, "/Manager_San_Pham/Detail_Products", "id", Product(plain).ToString()));
         }
     }
 }

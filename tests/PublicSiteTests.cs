@@ -41,6 +41,8 @@ namespace Project_Website.Tests
             Assert.Equal(HttpStatusCode.Found, missing.StatusCode);
             Assert.Equal("/404-not-found", missing.Headers.Location.OriginalString);
             Assert.Contains("404", site.Text(site.Client(), "/404-not-found/"));
+            site.Sql("update Tin_Tucs set Tinh_trang_xoa = 1 where Slug_vn = @p0", look);
+            site.NotFound("/lookbook/" + look + "/");
         }
 
         [Fact]
@@ -71,6 +73,9 @@ namespace Project_Website.Tests
             Assert.Contains("<h1>" + category + "</h1>", list);
             Assert.Contains(link, list);
             Assert.Contains("<p>Body of " + slug + "</p>", site.Text(site.Client(), link));
+            site.NotFound("/our-services/" + Site.Unique("none") + "/");
+            site.Sql("update Tin_Tucs set Tinh_trang_xoa = 1 where Slug_vn = @p0", slug);
+            site.NotFound(link);
         }
 
         [Fact]

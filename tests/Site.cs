@@ -98,6 +98,18 @@ namespace Project_Website.Tests
             return c.PostAsync(Url + path, new FormUrlEncodedContent(pairs)).Result;
         }
 
+        /// <summary>Posts as a visitor who has not signed in; the answer must be the sign-in page.</summary>
+        public void Refused(string path, params string[] fields)
+        {
+            Assert.Equal("/Admin/Login", Post(Client(), path, fields).Headers.Location.OriginalString);
+        }
+
+        /// <summary>A visitor's GET of the path must lead to the not-found page.</summary>
+        public void NotFound(string path)
+        {
+            Assert.Equal("/404-not-found", Client().GetAsync(Url + path).Result.Headers.Location.OriginalString);
+        }
+
         /// <summary>The body that a POST answers.</summary>
         public string PostText(HttpClient c, string path, params string[] fields)
         {
