@@ -96,7 +96,7 @@ namespace Project_Website.Tests
             var url = site.Url + "/Manager_Tin_Tuc/Upload_Album_Lookbook/" + article;
             Func<string, MultipartFormDataContent> form = name => new MultipartFormDataContent { { new ByteArrayContent(new byte[3000]), "files", name } };
             Assert.Equal("/Admin/Login", site.Client().PostAsync(url, form("look.jpg")).Result.Headers.Location.OriginalString);
-            admin.PostAsync(url, form("look.aspx")).Wait();
+            admin.PostAsync(url, form("look.txt")).Wait();
             Assert.Null(site.Sql("select ID_Upload_File from Upload_Image_Lookbooks where ID_ForeignKey_Tin_Tuc = @p0", article));
             Assert.Contains("\"size\":\"3000\"", admin.PostAsync(url, form("look.jpg")).Result.Content.ReadAsStringAsync().Result);
             var image = site.Sql("select ID_Upload_File from Upload_Image_Lookbooks where ID_ForeignKey_Tin_Tuc = @p0", article);

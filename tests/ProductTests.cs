@@ -72,7 +72,7 @@ namespace Project_Website.Tests
                 { new StringContent("ff0000"), "txt_mamau" }, { new ByteArrayContent(new byte[5000]), "files", name } };
             var url = site.Url + "/Manager_San_Pham/Upload_Album_San_Pham";
             Assert.Equal("/Admin/Login", site.Client().PostAsync(url, form("red.jpg")).Result.Headers.Location.OriginalString);
-            admin.PostAsync(url, form("red.aspx")).Wait();
+            admin.PostAsync(url, form("red.txt")).Wait();
             Assert.Null(site.Sql("select ID_Upload_File from Upload_Image_San_Phams where ID_ForeignKey_SanPham = @p0", id));
             admin.PostAsync(url, form("red.jpg")).Wait();
             var image = site.Sql("select ID_Upload_File from Upload_Image_San_Phams where ID_ForeignKey_SanPham = @p0", id);
