@@ -26,8 +26,7 @@ namespace Project_Website.Controllers
         /// <returns></returns>
         public string GetLastID()
         {
-            string num = _DBContext.San_Phams.OrderByDescending(i => i.Code).Select(i => i.Code).FirstOrDefault();
-            return num;
+            return _DBContext.San_Phams.OrderByDescending(i => i.Code).Select(i => i.Code).FirstOrDefault();
         }
         /// <summary>
         /// tao moi
@@ -44,14 +43,14 @@ namespace Project_Website.Controllers
             else
             {
                 int num = int.Parse(lastID.Remove(0, prefixID.Length)) + 1;
-                int l = lastID.Length - prefixID.Length;
-                string et = "";
-                for (int i = 1; i <= l; i++)
+                int len = lastID.Length - prefixID.Length;
+                string zeros = "";
+                for (int i = 1; i <= len; i++)
                     if (num < Math.Pow(10, i))
                     {
-                        for (int j = 1; j <= l - i; i++)
-                            et = et + "0";
-                        return prefixID + et + num.ToString();
+                        for (int j = 1; j <= len - i; i++)
+                            zeros = zeros + "0";
+                        return prefixID + zeros + num.ToString();
                     }
                 return prefixID + num;
             }
@@ -435,12 +434,12 @@ namespace Project_Website.Controllers
                     HttpPostedFileBase hpf = Request.Files[files];
                     if (hpf != null && hpf.ContentLength > 0)
                     {
-                        var savedFileName = Server.MapPath("~/File/Manager/Shop/" + folder_code + "/Album/" + code_color + "/");
+                        var savedFolder = Server.MapPath("~/File/Manager/Shop/" + folder_code + "/Album/" + code_color + "/");
 
-                        var originalDirectory = "";
-                        originalDirectory = Path.GetFileNameWithoutExtension(Path.GetFileName(hpf.FileName));
-                        var Length = members.Length;
-                        Length += hpf.ContentLength;
+                        var originalName = "";
+                        originalName = Path.GetFileNameWithoutExtension(Path.GetFileName(hpf.FileName));
+                        var length = members.Length;
+                        length += hpf.ContentLength;
                         var filename = DateTime.Now.ToString("ddMMyyyyhhmmss");
                         var ticks = DateTime.Now.Ticks;
                         var ticks_string = ticks.ToString();
@@ -449,19 +448,18 @@ namespace Project_Website.Controllers
                         {
                             continue;
                         }
-                        filename = Server.MapPath("~/File/Manager/Shop/" + folder_code + "/Album/" + code_color + "/" + filename + "_" + Length + "_" + ticks_string + extension);
+                        filename = Server.MapPath("~/File/Manager/Shop/" + folder_code + "/Album/" + code_color + "/" + filename + "_" + length + "_" + ticks_string + extension);
                         var fileSavePath = "";
-                        fileSavePath = Path.Combine(savedFileName, filename);
+                        fileSavePath = Path.Combine(savedFolder, filename);
                         if (!IsInsideFolder(path, fileSavePath))
                         {
                             continue;
                         }
                         hpf.SaveAs(fileSavePath);
-                        var name_hpf = DateTime.Now.ToString("ddMMyyyyhhmmss") + "_" + Length + "_" + ticks_string + extension;
                         att = new Upload_Image_San_Pham();
-                        att.NAME = originalDirectory;
-                        var full_name = "File/Manager/Shop/" + folder_code + "/Album/" + code_color + "/" + DateTime.Now.ToString("ddMMyyyyhhmmss") + "_" + Length + "_" + ticks_string + extension;
-                        att.All_File = full_name.ToString();
+                        att.NAME = originalName;
+                        var full_name = "File/Manager/Shop/" + folder_code + "/Album/" + code_color + "/" + DateTime.Now.ToString("ddMMyyyyhhmmss") + "_" + length + "_" + ticks_string + extension;
+                        att.All_File = full_name;
                         if (hpf.ContentLength > 1073741824)
                         {
                             float filesizeGB = hpf.ContentLength / 1073741824f;
@@ -552,9 +550,9 @@ namespace Project_Website.Controllers
             {
                 foreach (int id in select_item)
                 {
-                    var ex = _DBContext.San_Phams.Single(s => s.ID == id);
-                    ex.Tinh_trang_xoa = true;
-                    UpdateModel(ex);
+                    var san_pham = _DBContext.San_Phams.Single(s => s.ID == id);
+                    san_pham.Tinh_trang_xoa = true;
+                    UpdateModel(san_pham);
                 }
                 _DBContext.SaveChanges();
                 return RedirectToAction("Index");
@@ -569,11 +567,11 @@ namespace Project_Website.Controllers
             {
                 return RedirectToAction("Login", "Admin");
             }
-            San_Pham_Lien_Quan obj = new San_Pham_Lien_Quan();
+            San_Pham_Lien_Quan splq = new San_Pham_Lien_Quan();
             string html = "";
             string result = "";
-            obj.ID_San_Pham = ID;
-            obj.ID_Lien_Quan = IDSPLQ;
+            splq.ID_San_Pham = ID;
+            splq.ID_Lien_Quan = IDSPLQ;
             var check = _DBContext.San_Pham_Lien_Quans.Where(sp => sp.Tinh_trang_xoa == false && sp.ID_San_Pham == ID && sp.ID_Lien_Quan == IDSPLQ).ToList();
             if (check.Count() > 0)
             {
@@ -586,11 +584,11 @@ namespace Project_Website.Controllers
                 {
                     Nguoi_tao = Session["TaiKhoan"].ToString();
                 }
-                obj.PhanLoai = 1;
-                obj.Nguoi_tao = Nguoi_tao;
-                obj.Ngay_tao = DateTime.Now;
-                obj.Tinh_trang_xoa = false;
-                _DBContext.San_Pham_Lien_Quans.Add(obj);
+                splq.PhanLoai = 1;
+                splq.Nguoi_tao = Nguoi_tao;
+                splq.Ngay_tao = DateTime.Now;
+                splq.Tinh_trang_xoa = false;
+                _DBContext.San_Pham_Lien_Quans.Add(splq);
                 _DBContext.SaveChanges();
                 result = "Success";
             }
@@ -623,10 +621,10 @@ namespace Project_Website.Controllers
             }
             string message = "";
             string result = "";
-            San_Pham_Lien_Quan obj  = _DBContext.San_Pham_Lien_Quans.First(o => o.ID == id);
+            San_Pham_Lien_Quan splq = _DBContext.San_Pham_Lien_Quans.First(o => o.ID == id);
             try{
-                obj.Tinh_trang_xoa = true;
-                UpdateModel(obj);
+                splq.Tinh_trang_xoa = true;
+                UpdateModel(splq);
                 _DBContext.SaveChanges();
                 message = "Success";
             }
@@ -635,7 +633,7 @@ namespace Project_Website.Controllers
                 message = "Error";
                 throw;
             }
-            var list_splq = _DBContext.San_Pham_Lien_Quans.Where(dm => dm.Tinh_trang_xoa == false && dm.ID_San_Pham == obj.ID_San_Pham && dm.PhanLoai == 1).OrderByDescending(dm => dm.Ngay_tao).ToList();
+            var list_splq = _DBContext.San_Pham_Lien_Quans.Where(dm => dm.Tinh_trang_xoa == false && dm.ID_San_Pham == splq.ID_San_Pham && dm.PhanLoai == 1).OrderByDescending(dm => dm.Ngay_tao).ToList();
             foreach (var item in list_splq)
             {
                 var query = _DBContext.San_Phams.Where(sp => sp.Tinh_trang_xoa == false && sp.ID == item.ID_Lien_Quan).FirstOrDefault();
@@ -660,8 +658,8 @@ namespace Project_Website.Controllers
             string data = "";
             var query = _DBContext.San_Phams.Where(i => i.ID == id && i.Tinh_trang_xoa == false).FirstOrDefault();
             var query_color = _DBContext.Mau_San_Phams.Where(lc => lc.Tinh_trang_xoa == false && lc.ID_ForeignKey_SanPham == id).OrderBy(lc => lc.ID).ToList();
-            var list_color_first = _DBContext.Mau_San_Phams.Where(lc => lc.Tinh_trang_xoa == false && lc.ID_ForeignKey_SanPham == id).OrderBy(lc => lc.ID).FirstOrDefault() ?? new Mau_San_Pham { Ma_mau = "" };
-            var list_img = _DBContext.Upload_Image_San_Phams.Where(img => img.ID_ForeignKey_SanPham == list_color_first.ID).OrderByDescending(img => img.ID_Upload_File).ToList();
+            var color_first = _DBContext.Mau_San_Phams.Where(lc => lc.Tinh_trang_xoa == false && lc.ID_ForeignKey_SanPham == id).OrderBy(lc => lc.ID).FirstOrDefault() ?? new Mau_San_Pham { Ma_mau = "" };
+            var list_img = _DBContext.Upload_Image_San_Phams.Where(img => img.ID_ForeignKey_SanPham == color_first.ID).OrderByDescending(img => img.ID_Upload_File).ToList();
           
             data += "<div class=\"quickview_modal\">";
             data += "<div class=\"left_quickview_modal\">";
@@ -693,7 +691,7 @@ namespace Project_Website.Controllers
             data += "<hr></hr>";
             data += "<span class=\"status\" style=\"width:100%;\"><strong>Quantity:</strong>";
             data += "<input style=\"margin-left:10px\" type=\"text\" value=\"1\" id=\"txt_soluong\" name=\"txt_soluong\"></span>";
-            if (list_color_first.Ma_mau != "")
+            if (color_first.Ma_mau != "")
             {
                 data += "<span class=\"color\" style=\"width:100%;float:left\">  <strong style=\"float: left; margin-right: 10px; line-height: 34px;\">Color:</strong>";
                 data += "<ul class=\"list-color\">";
