@@ -66,7 +66,7 @@ namespace Project_Website.Controllers
             {
                 return RedirectToAction("Login", "Admin");
             }
-            var SanPhams = _DBContext.Tin_Tucs.Where(i => i.Tinh_trang_xoa == false && i.Ten_vn.Contains(title)).OrderByDescending(i => i.Ngay_tao).ToList();
+            var tin_tucs = _DBContext.Tin_Tucs.Where(i => i.Tinh_trang_xoa == false && i.Ten_vn.Contains(title)).OrderByDescending(i => i.Ngay_tao).ToList();
             string body = "";
 
             body += "<thead>";
@@ -79,7 +79,7 @@ namespace Project_Website.Controllers
             body += "</thead>";
             body += "<tbody>";
 
-            foreach (var item in SanPhams)
+            foreach (var item in tin_tucs)
             {
                 string tt = "";
                 if (item.Luu_tam == true)
@@ -272,9 +272,9 @@ namespace Project_Website.Controllers
             {
                 foreach (var id in select_item)
                 {
-                    var thongtin_catalog = _DBContext.Tin_Tucs.Single(i => i.ID == id);
-                    thongtin_catalog.Tinh_trang_xoa = true;
-                    UpdateModel(thongtin_catalog);
+                    var thongtin_tin_tuc = _DBContext.Tin_Tucs.Single(i => i.ID == id);
+                    thongtin_tin_tuc.Tinh_trang_xoa = true;
+                    UpdateModel(thongtin_tin_tuc);
                 }
 
                 _DBContext.SaveChanges();
@@ -299,8 +299,8 @@ namespace Project_Website.Controllers
             splq.ID_Lien_Quan = IDSPLQ;
 
             //Kiểm tra sản phẩm
-            var sanpham = _DBContext.San_Pham_Lien_Quans.Where(sp => sp.Tinh_trang_xoa == false && sp.ID_San_Pham == ID && sp.ID_Lien_Quan == IDSPLQ).ToList();
-            if (sanpham.Count() > 0)
+            var check = _DBContext.San_Pham_Lien_Quans.Where(sp => sp.Tinh_trang_xoa == false && sp.ID_San_Pham == ID && sp.ID_Lien_Quan == IDSPLQ).ToList();
+            if (check.Count() > 0)
             {
                 status = "Error";
             }
@@ -360,11 +360,11 @@ namespace Project_Website.Controllers
             }
             string status = "";
             string kq = "";
-            var sanpham = _DBContext.San_Pham_Lien_Quans.First(o => o.ID == id);
+            var splq = _DBContext.San_Pham_Lien_Quans.First(o => o.ID == id);
             try
             {
-                sanpham.Tinh_trang_xoa = true;
-                UpdateModel(sanpham);
+                splq.Tinh_trang_xoa = true;
+                UpdateModel(splq);
                 _DBContext.SaveChanges();
                 status = "Success";
             }
@@ -374,7 +374,7 @@ namespace Project_Website.Controllers
                 throw;
             }
             //Đổ dữ liệu vào table
-            var sanphamlienquan = _DBContext.San_Pham_Lien_Quans.Where(dm => dm.Tinh_trang_xoa == false && dm.ID_San_Pham == sanpham.ID_San_Pham && dm.PhanLoai == 2).OrderByDescending(dm => dm.Ngay_tao).ToList();
+            var sanphamlienquan = _DBContext.San_Pham_Lien_Quans.Where(dm => dm.Tinh_trang_xoa == false && dm.ID_San_Pham == splq.ID_San_Pham && dm.PhanLoai == 2).OrderByDescending(dm => dm.Ngay_tao).ToList();
             foreach (var item in sanphamlienquan)
             {
                 //Lấy thông tin sản phẩm
@@ -425,10 +425,10 @@ namespace Project_Website.Controllers
             {
                 return RedirectToAction("Login", "Admin");
             }
-            string lg_taikhoad = "";
+            string taikhoan = "";
             if (Session["TaiKhoan"] != null)
             {
-                lg_taikhoad = Session["TaiKhoan"].ToString();
+                taikhoan = Session["TaiKhoan"].ToString();
             }
             var statuses = new List<Upload_Image_Lookbook>();
             try
@@ -442,60 +442,58 @@ namespace Project_Website.Controllers
                     {
                         var file = Request.Files[i];
 
-                        var pathForSavingz = Server.MapPath("~/File/Manager/Lookbook/" + id + "/");
 
                         if (file != null && file.ContentLength > 0)
                         {
-                            var pathToSave = pathForSavingz;
+                            var pathToSave = pathForSaving;
                             var fileName = "";
 
                             {
                                 fileName = Path.GetFileNameWithoutExtension(Path.GetFileName(file.FileName));
                             }
-                            double lengthz = lg_taikhoad.Length;
-                            lengthz += (int)file.ContentLength;
+                            double length = taikhoan.Length;
+                            length += file.ContentLength;
 
                             string name1 = DateTime.Now.ToString("ddMMyyyyhhmmss");
                             string name2 = DateTime.Now.Ticks.ToString();
-                            string fileNameExtenstion = Path.GetExtension(Path.GetFileName(file.FileName));
-                            if (!l.Is_Image(fileNameExtenstion))
+                            string fileNameExtension = Path.GetExtension(Path.GetFileName(file.FileName));
+                            if (!l.Is_Image(fileNameExtension))
                             {
                                 continue;
                             }
-                            var tempFileName = Server.MapPath("~/File/Manager/Lookbook/" + id + "/" + name1 + "_" + lengthz + "_" + name2 + fileNameExtenstion);
+                            var filePath = Server.MapPath("~/File/Manager/Lookbook/" + id + "/" + name1 + "_" + length + "_" + name2 + fileNameExtension);
                             var fullPath = "";
 
 
                             {
-                                fullPath = Path.Combine(pathToSave, tempFileName);
+                                fullPath = Path.Combine(pathToSave, filePath);
                             }
                             file.SaveAs(fullPath);
-                            var name = name1 + "_" + lengthz + "_" + name2 + fileNameExtenstion;
 
                             upload = new Upload_Image_Lookbook();
                             upload.NAME = fileName;
-                            var temp = "File/Manager/Lookbook/" + id + "/" + name1 + "_" + lengthz + "_" + name2 + fileNameExtenstion;
-                            upload.All_File = temp.ToString();
+                            var relativePath = "File/Manager/Lookbook/" + id + "/" + name1 + "_" + length + "_" + name2 + fileNameExtension;
+                            upload.All_File = relativePath;
                             if (file.ContentLength >= 1073741824)
                             {
-                                float floatz = file.ContentLength / 1073741824f;
+                                float filesize = file.ContentLength / 1073741824f;
 
-                                upload.SIZE = floatz.ToString() + " GB";
+                                upload.SIZE = filesize.ToString() + " GB";
                             }
                             else if (file.ContentLength >= 1048576)
                             {
-                                float floatz = file.ContentLength / 1048576f;
+                                float filesize = file.ContentLength / 1048576f;
 
-                                upload.SIZE = floatz.ToString() + " MB";
+                                upload.SIZE = filesize.ToString() + " MB";
                             }
                             else if (file.ContentLength >= 1024)
                             {
-                                float floatz = file.ContentLength / 1024f;
-                                upload.SIZE = floatz.ToString() + " KB";
+                                float filesize = file.ContentLength / 1024f;
+                                upload.SIZE = filesize.ToString() + " KB";
                             }
                             upload.ID_ForeignKey_Tin_Tuc = id;
                             upload.TYPE = file.ContentType;
-                            upload.Member_Upload = int.Parse(lg_taikhoad); ;
+                            upload.Member_Upload = int.Parse(taikhoan);
                             _DBContext.Upload_Image_Lookbooks.Add(upload);
                             _DBContext.SaveChanges();
 
@@ -514,60 +512,58 @@ namespace Project_Website.Controllers
                     {
                         var file = Request.Files[i];
 
-                        var pathForSavingz = Server.MapPath("~/File/Manager/Lookbook/" + id + "/");
                         if (file != null && file.ContentLength > 0)
                         {
-                            var pathToSave = pathForSavingz;
+                            var pathToSave = pathForSaving;
                             var fileName = "";
 
                             {
                                 fileName = Path.GetFileNameWithoutExtension(Path.GetFileName(file.FileName));
                             }
-                            double lengthz = lg_taikhoad.Length;
-                            lengthz += (int)file.ContentLength;
+                            double length = taikhoan.Length;
+                            length += file.ContentLength;
 
                             string name1 = DateTime.Now.ToString("ddMMyyyyhhmmss");
                             string name2 = DateTime.Now.Ticks.ToString();
-                            string fileNameExtenstion = Path.GetExtension(Path.GetFileName(file.FileName));
-                            if (!l.Is_Image(fileNameExtenstion))
+                            string fileNameExtension = Path.GetExtension(Path.GetFileName(file.FileName));
+                            if (!l.Is_Image(fileNameExtension))
                             {
                                 continue;
                             }
-                            var tempFileName = Server.MapPath("~/File/Manager/Lookbook/" + id + "/" + name1 + "_" + lengthz + "_" + name2 + fileNameExtenstion);
+                            var filePath = Server.MapPath("~/File/Manager/Lookbook/" + id + "/" + name1 + "_" + length + "_" + name2 + fileNameExtension);
                             var fullPath = "";
 
 
                             {
-                                fullPath = Path.Combine(pathToSave, tempFileName);
+                                fullPath = Path.Combine(pathToSave, filePath);
                             }
 
                             file.SaveAs(fullPath);
-                            var name = name1 + "_" + lengthz + "_" + name2 + fileNameExtenstion;
 
                             upload = new Upload_Image_Lookbook();
                             upload.NAME = fileName;
-                            var temp = "File/Manager/Lookbook/" + id + "/" + name1 + "_" + lengthz + "_" + name2 + fileNameExtenstion;
-                            upload.All_File = temp.ToString();
+                            var relativePath = "File/Manager/Lookbook/" + id + "/" + name1 + "_" + length + "_" + name2 + fileNameExtension;
+                            upload.All_File = relativePath;
                             if (file.ContentLength >= 1073741824)
                             {
-                                float floatz = file.ContentLength / 1073741824f;
+                                float filesize = file.ContentLength / 1073741824f;
 
-                                upload.SIZE = floatz.ToString() + " GB";
+                                upload.SIZE = filesize.ToString() + " GB";
                             }
                             else if (file.ContentLength >= 1048576)
                             {
-                                float floatz = file.ContentLength / 1048576f;
+                                float filesize = file.ContentLength / 1048576f;
 
-                                upload.SIZE = floatz.ToString() + " MB";
+                                upload.SIZE = filesize.ToString() + " MB";
                             }
                             else if (file.ContentLength >= 1024)
                             {
-                                float floatz = file.ContentLength / 1024f;
-                                upload.SIZE = floatz.ToString() + " KB";
+                                float filesize = file.ContentLength / 1024f;
+                                upload.SIZE = filesize.ToString() + " KB";
                             }
                             upload.ID_ForeignKey_Tin_Tuc = id;
                             upload.TYPE = file.ContentType;
-                            upload.Member_Upload = int.Parse(lg_taikhoad);
+                            upload.Member_Upload = int.Parse(taikhoan);
                             _DBContext.Upload_Image_Lookbooks.Add(upload);
                             _DBContext.SaveChanges();
 
