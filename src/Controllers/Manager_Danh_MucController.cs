@@ -34,7 +34,7 @@ namespace Project_Website.Controllers
                 int len_number = lastID.Length - prefixID.Length;
 
                 int number = int.Parse(lastID.Remove(0, prefixID.Length)) + 1;
-                string count = "";
+                string zeros = "";
 
                 for (int i = 1; i <= len_number; i++)
                 {
@@ -43,9 +43,9 @@ namespace Project_Website.Controllers
                     {
                         for (int j = 1; j <= len_number - i; i++)
                         {
-                            count += "0";
+                            zeros += "0";
                         }
-                        return prefixID + count + number.ToString();
+                        return prefixID + zeros + number.ToString();
                     }
                 }
                 return prefixID + number;

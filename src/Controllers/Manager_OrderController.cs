@@ -40,19 +40,19 @@ namespace Project_Website.Controllers
                 return RedirectToAction("Login", "Admin");
             }
             Order item_order = _DBContext.Orders.Find(id);
-            List<List_Order> item = _DBContext.List_Orders.Where(i => i.ID_Order == id).ToList();
+            List<List_Order> list_order = _DBContext.List_Orders.Where(i => i.ID_Order == id).ToList();
             string text = "";
             double Thanh_tien = 0;
             double Tong_tien =0;
-            foreach (List_Order item_list_order in item)
+            foreach (List_Order item_list_order in list_order)
             {
-                San_Pham con_hang = _DBContext.San_Phams.Where(sp => sp.ID == item_list_order.ID_Item).FirstOrDefault();
-                Thanh_tien = con_hang.Don_gia * (item_list_order.So_luong);
+                San_Pham san_pham = _DBContext.San_Phams.Where(sp => sp.ID == item_list_order.ID_Item).FirstOrDefault();
+                Thanh_tien = san_pham.Don_gia * (item_list_order.So_luong);
                 text += "<tr>";
-                text += "<td>" + "<img src=\"" + con_hang.Anh_dai_dien + "\" width=\"100px\"/>" + "</td>";
-                text += "<td>" + con_hang.Ten + "</td>";
+                text += "<td>" + "<img src=\"" + san_pham.Anh_dai_dien + "\" width=\"100px\"/>" + "</td>";
+                text += "<td>" + san_pham.Ten + "</td>";
                 text += "<td class=\"center\">" + item_list_order.So_luong + "</td>";
-                text += "<td class=\"center\">" + string.Format("{0:0,000}", con_hang.Don_gia) + "</td>";
+                text += "<td class=\"center\">" + string.Format("{0:0,000}", san_pham.Don_gia) + "</td>";
                 text += "<td class=\"center\">" + string.Format("{0:0,000}", Thanh_tien) + "</td>";
                 text += "</tr>";
                 Tong_tien += Thanh_tien;

@@ -21,17 +21,17 @@ namespace Project_Website.Controllers
                 return RedirectToAction("Login", "Admin");
             }
             List<Page> list = _DBContext.Pages.Where(i => i.Tinh_trang_xoa == false && i.Ten_vn.Contains(title)).OrderByDescending(i => i.Ngay_tao).ToList();
-            String temp3 = "";
-            temp3 = temp3 + "<thead>";
-            temp3 = temp3 + " <tr>";
-            temp3 = temp3 + "<th><input type=\"checkbox\" id=\"select_all\" /></th>";
-            temp3 = temp3 + "<th width=\"80\">Featured Image</th>";
-            temp3 = temp3 + "<th>Title</th>";
-            temp3 = temp3 + "<th width=\"120\">Status</th>";
-            temp3 = temp3 + "</tr>";
-            temp3 = temp3 + "</thead>";
+            String html = "";
+            html = html + "<thead>";
+            html = html + " <tr>";
+            html = html + "<th><input type=\"checkbox\" id=\"select_all\" /></th>";
+            html = html + "<th width=\"80\">Featured Image</th>";
+            html = html + "<th>Title</th>";
+            html = html + "<th width=\"120\">Status</th>";
+            html = html + "</tr>";
+            html = html + "</thead>";
 
-            temp3 = temp3 + "<tbody>";
+            html = html + "<tbody>";
             foreach (Page item in list)
             {
                 //Hiển thị theme page control
@@ -40,18 +40,18 @@ namespace Project_Website.Controllers
                 {
                     hintheme = "save_draft";
                 }
-                temp3 = temp3 + "<tr class=\"" + hintheme + "\">";
-                temp3 = temp3 + "<td class=\"checkbox_item\"><input type=\"checkbox\" class=\"select_item\" name=\"select_item\" value=\"" + item.ID + "\"/></td>";
-                temp3 = temp3 + "<td class=\"center\"><a href=\"" + Url.Action("Edit", "Manager_Page", new { id = item.ID }) + "\"><img width=\"80\" src=\"" + Project_Website.Helper.Setting.Name_Website() + item.Anh_dai_dien + "\" /></a></td>";
-                temp3 = temp3 + "<td class=\"center\" style=\"text-align:left\"><a href=\"" + Url.Action("Edit", "Manager_Page", new { id = item.ID }) + "\">" + HttpUtility.HtmlEncode(item.Ten_vn) + "</a></td>";
-                temp3 = temp3 + "<td class=\"center\"><i class=\"fa fa-toggle-on\"></i></td>";
-                temp3 = temp3 + "</tr>";
+                html = html + "<tr class=\"" + hintheme + "\">";
+                html = html + "<td class=\"checkbox_item\"><input type=\"checkbox\" class=\"select_item\" name=\"select_item\" value=\"" + item.ID + "\"/></td>";
+                html = html + "<td class=\"center\"><a href=\"" + Url.Action("Edit", "Manager_Page", new { id = item.ID }) + "\"><img width=\"80\" src=\"" + Project_Website.Helper.Setting.Name_Website() + item.Anh_dai_dien + "\" /></a></td>";
+                html = html + "<td class=\"center\" style=\"text-align:left\"><a href=\"" + Url.Action("Edit", "Manager_Page", new { id = item.ID }) + "\">" + HttpUtility.HtmlEncode(item.Ten_vn) + "</a></td>";
+                html = html + "<td class=\"center\"><i class=\"fa fa-toggle-on\"></i></td>";
+                html = html + "</tr>";
             }
-            temp3 = temp3 + "</tbody>";
+            html = html + "</tbody>";
 
             var json = new
             {
-                html = temp3,
+                html = html,
                 success = "Cập nhập"
             };
             return Json(json);
@@ -133,8 +133,8 @@ namespace Project_Website.Controllers
             {
                 return RedirectToAction("Login", "Admin");
             }
-            Page lp = _DBContext.Pages.Find(id);
-            return View(lp);
+            Page page = _DBContext.Pages.Find(id);
+            return View(page);
         }
 
         [ValidateInput(false)]

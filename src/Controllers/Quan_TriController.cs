@@ -33,21 +33,21 @@ namespace Project_Website.Controllers
             if (lastID == "" || lastID == null) return (prefixID + "00001");
             else
             {
-                int TemID = (Int32.Parse(lastID.Remove(0, prefixID.Length)) + 1);
-                int l = lastID.Length - prefixID.Length;
-                String so = "";
-                for (int i = 1; i <= l; i++)
+                int number = (Int32.Parse(lastID.Remove(0, prefixID.Length)) + 1);
+                int len = lastID.Length - prefixID.Length;
+                String zeros = "";
+                for (int i = 1; i <= len; i++)
                 {
-                    if (TemID < (Math.Pow(10, i)))
+                    if (number < (Math.Pow(10, i)))
                     {
-                        for (int j = 1; j <= l - i; i++)
+                        for (int j = 1; j <= len - i; i++)
                         {
-                            so = so + "0";
+                            zeros = zeros + "0";
                         }
-                        return (prefixID + so + TemID.ToString());
+                        return (prefixID + zeros + number.ToString());
                     }
                 }
-                return prefixID + TemID;
+                return prefixID + number;
             }
         }
        
