@@ -1,5 +1,3 @@
-#pragma warning disable 1591
-
 namespace Project_Website.Controllers
 {
     using System.Collections.Generic;
@@ -10,31 +8,31 @@ namespace Project_Website.Controllers
     using PagedList;
    
     
-    public class Manager_Custom_MenuController : System.Web.Mvc.Controller
+    public class Manager_Custom_MenuController : Controller
     {
         private  SystemDBContext _DBContext = new  SystemDBContext(); 
         private Lib l = new Lib();
 
-        public System.Collections.Generic.List<SelectListItem> Select_Custom_Menu(int id)
+        public List<SelectListItem> Select_Custom_Menu(int id)
         {
             var select_menu = from i in _DBContext.Custom_Menus where i.Tinh_trang_xoa == false && i.Vi_tri == id select i;
-            var select_menu2 = new List<SelectListItem>();
-            select_menu2.Add(new SelectListItem { Text = "-- Chọn sub menu --", Value = "0", Selected = true });
+            var list_menu = new List<SelectListItem>();
+            list_menu.Add(new SelectListItem { Text = "-- Chọn sub menu --", Value = "0", Selected = true });
             
             foreach (var item in select_menu)
             {
-                select_menu2.Add(new SelectListItem { Text = item.Ten, Value = item.ID.ToString() });
+                list_menu.Add(new SelectListItem { Text = item.Ten, Value = item.ID.ToString() });
                 
             }
-            return select_menu2;
+            return list_menu;
         }
-        public System.Web.Mvc.JsonResult Laysubmenu_menu(int Id)
+        public JsonResult Laysubmenu_menu(int Id)
         {
             var select_list = from k in _DBContext.Custom_Menus where k.Vi_tri == Id && k.Tinh_trang_xoa == false select k;
-            return Json(new System.Web.Mvc.SelectList(System.Linq.Enumerable.ToArray(select_list), "ID", "Ten") , JsonRequestBehavior.AllowGet);
+            return Json(new SelectList(select_list.ToArray(), "ID", "Ten"), JsonRequestBehavior.AllowGet);
         }
 
-        public System.Web.Mvc.ActionResult Index(int? page)
+        public ActionResult Index(int? page)
         {
             if (Session["TaiKhoan"] == null)
             {
@@ -85,7 +83,7 @@ namespace Project_Website.Controllers
             return View(model.ToPagedList(pageNumber, pageSize));
         }
 
-        public System.Web.Mvc.ActionResult Create()
+        public ActionResult Create()
         {
             if (Session["TaiKhoan"] == null)
             {
@@ -98,8 +96,8 @@ namespace Project_Website.Controllers
             return View();
         }
 
-        [System.Web.Mvc.HttpPost, System.Web.Mvc.ValidateInput(false)]
-        public System.Web.Mvc.ActionResult Create(Project_Website.Models.Custom_Menu custom_menu, FormCollection frm,int select_vitrisubmenu,int select_loaimenu,int select_vitrimenu)
+        [HttpPost, ValidateInput(false)]
+        public ActionResult Create(Custom_Menu custom_menu, FormCollection frm,int select_vitrisubmenu,int select_loaimenu,int select_vitrimenu)
         {
             if (Session["TaiKhoan"] == null)
             {
@@ -130,7 +128,7 @@ namespace Project_Website.Controllers
             return Create();
         }
 
-        public System.Web.Mvc.ActionResult Edit(int id = 0)
+        public ActionResult Edit(int id = 0)
         {
             if (Session["TaiKhoan"] == null)
             {
@@ -181,8 +179,8 @@ namespace Project_Website.Controllers
             return View(edit_menu);
         }
 
-        [System.Web.Mvc.HttpPost, System.Web.Mvc.ValidateInput(false)]
-        public System.Web.Mvc.ActionResult Edit(int id, System.Web.Mvc.FormCollection frm,int select_loaimenu,int select_vitrimenu,int select_vitrisubmenu)
+        [HttpPost, ValidateInput(false)]
+        public ActionResult Edit(int id, FormCollection frm,int select_loaimenu,int select_vitrimenu,int select_vitrisubmenu)
         {
             if (Session["TaiKhoan"] == null)
             {
@@ -205,8 +203,8 @@ namespace Project_Website.Controllers
             return View();
         }
 
-        [System.Web.Mvc.HttpPost]
-        public System.Web.Mvc.ActionResult Delete(IEnumerable<int> select_item)
+        [HttpPost]
+        public ActionResult Delete(IEnumerable<int> select_item)
         {
             if (Session["TaiKhoan"] == null)
             {
@@ -216,9 +214,9 @@ namespace Project_Website.Controllers
             {
                 foreach (int id in select_item)
                 {
-                    Project_Website.Models.Custom_Menu Custom_Menu = _DBContext.Custom_Menus.Single(s => s.ID == id);
-                    Custom_Menu.Tinh_trang_xoa = true;
-                    UpdateModel(Custom_Menu);
+                    Custom_Menu custom_menu = _DBContext.Custom_Menus.Single(s => s.ID == id);
+                    custom_menu.Tinh_trang_xoa = true;
+                    UpdateModel(custom_menu);
                 }
                 _DBContext.SaveChanges();
                 return RedirectToAction("Index");
@@ -230,4 +228,3 @@ namespace Project_Website.Controllers
         }
     }
 }
-#pragma warning restore 1591
