@@ -26,8 +26,8 @@ namespace Project_Website.Controllers
         //MenuShop
         public ActionResult Menu_Shop()
         {
-            List<Custom_Menu> shopmunu = _DBContext.Custom_Menus.Where(mn => mn.Tinh_trang_xoa == false && mn.Style == 1 && mn.Vi_tri == 1 && mn.Submenu == 0).ToList();
-            return PartialView("Fontend/_Partial_Menu", shopmunu);
+            List<Custom_Menu> shopmenu = _DBContext.Custom_Menus.Where(mn => mn.Tinh_trang_xoa == false && mn.Style == 1 && mn.Vi_tri == 1 && mn.Submenu == 0).ToList();
+            return PartialView("Fontend/_Partial_Menu", shopmenu);
         }
         //Slide_Home
         public ActionResult Slide_Home()

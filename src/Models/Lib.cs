@@ -23,15 +23,15 @@ namespace Project_Website.Models
         {
             var query = _DBContext.Menu_Khu_Vucs.Where(i => i.Tinh_trang_xoa == false);
 
-            List<SelectListItem> m1 = new List<SelectListItem>();
+            List<SelectListItem> list = new List<SelectListItem>();
 
-            m1.Add(new SelectListItem() { Text = "-- Chọn khu vực --", Value = "0", Selected = true });
+            list.Add(new SelectListItem() { Text = "-- Chọn khu vực --", Value = "0", Selected = true });
 
             foreach (var item in query)
             {
-                m1.Add(new SelectListItem() { Text = item.Ten, Value = item.ID.ToString() });
+                list.Add(new SelectListItem() { Text = item.Ten, Value = item.ID.ToString() });
             }
-            return m1;
+            return list;
         }
 
         public string link()
@@ -121,7 +121,7 @@ namespace Project_Website.Models
         public string DecryptText(string toDecrypt, bool useHashing)
         {
             byte[] keyArray;
-            byte[] toEncryptArray = Convert.FromBase64String(toDecrypt);
+            byte[] toDecryptArray = Convert.FromBase64String(toDecrypt);
             if (useHashing)
             {
                 MD5CryptoServiceProvider hashmd5 = new MD5CryptoServiceProvider();
@@ -138,7 +138,7 @@ namespace Project_Website.Models
             tdes.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
 
             ICryptoTransform cTransform = tdes.CreateDecryptor();
-            byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+            byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
             return System.Text.Encoding.UTF8.GetString(resultArray);
         }
     }
