@@ -113,10 +113,10 @@ namespace Project_Website.Controllers {
                 string _taikhoan = frm["txt_taikhoan"].ToString();
                 string _matkhau = l.EncryptText(frm["txt_matkhau"], true);
                 Quan_Tri data = _DBContext.Quan_Tris.Where(i => i.Email == _taikhoan && i.Password == _matkhau).FirstOrDefault();
-                var cookietaikhoan = data.ID.ToString();
+                var id_taikhoan = data.ID.ToString();
                 // The ID is stored as text, and the other actions turn it back into a number with
                 // int.Parse.
-                Session["TaiKhoan"] = cookietaikhoan;
+                Session["TaiKhoan"] = id_taikhoan;
                 return RedirectToAction("Index", "Admin");
             }
             return View();

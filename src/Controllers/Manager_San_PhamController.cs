@@ -165,16 +165,16 @@ namespace Project_Website.Controllers
             {
                 if (ModelState.IsValid)
                 {
-                    var name_cl = "";
+                    var id_catalog = "";
                     foreach (string item in select_item)
                     {
                         if (item == "false")
                         {
-                            name_cl = name_cl + "";
+                            id_catalog = id_catalog + "";
                         }
                         else
                         {
-                            name_cl = name_cl + item + ",";
+                            id_catalog = id_catalog + item + ",";
                         }
                     }
                     var size = "";
@@ -189,7 +189,7 @@ namespace Project_Website.Controllers
                             size = size + item + ",";
                         }
                     }
-                    san_pham.Code = name_cl;
+                    san_pham.Code = id_catalog;
                     san_pham.Anh_dai_dien = frm["Thumbnail_Input"];
                     san_pham.Slug = l.ConvertVNtoEN(frm["title_post"]);
                     san_pham.Ten = frm["title_post"];
@@ -234,27 +234,27 @@ namespace Project_Website.Controllers
             List<Danh_Muc> list_dm_sp = _DBContext.Danh_Mucs.Where(dm => dm.Tinh_trang_xoa == false && dm.Vi_tri_menu == 1).ToList();
             ViewBag.hienthi_menu = Menu.Edit_Menu_SanPham(0, 1, san_pham.ID);
             var list_color = _DBContext.Mau_San_Phams.Where(color => color.Tinh_trang_xoa == false && color.ID_ForeignKey_SanPham == id).ToList();
-            string list_color_first = "";
+            string html_color = "";
             foreach (var item_color in list_color)
             {
-                list_color_first += "<tr>";
-                list_color_first += "<td class=\"center\"><span style=\"background:#" + item_color.Ma_mau + ";display: block;width: 50px;height: 23px;\"></td>";
-                list_color_first += "<td class=\"center\"><a href=\"/Manager_San_Pham/Upload_Album_San_Pham?ID_SanPham=" + id + "&ID_Mau=" + item_color.ID + "\">" + item_color.Ten_mau + "</a></td>";
-                list_color_first += "<td class=\"center\">";
-                list_color_first += "<ul class=\"list_colorsp\">";
+                html_color += "<tr>";
+                html_color += "<td class=\"center\"><span style=\"background:#" + item_color.Ma_mau + ";display: block;width: 50px;height: 23px;\"></td>";
+                html_color += "<td class=\"center\"><a href=\"/Manager_San_Pham/Upload_Album_San_Pham?ID_SanPham=" + id + "&ID_Mau=" + item_color.ID + "\">" + item_color.Ten_mau + "</a></td>";
+                html_color += "<td class=\"center\">";
+                html_color += "<ul class=\"list_colorsp\">";
                 var List_Image = _DBContext.Upload_Image_San_Phams.Where(ac => ac.ID_ForeignKey_SanPham == item_color.ID).ToList();
                 foreach (var item in List_Image)
                 {
-                    list_color_first += "<li><a class=\"fancybox-thumbs\" data-fancybox-group=\"thumb-" + item_color.Ma_mau + "\" href=\"/" + item.All_File + "\"><img src=\"/" + item.All_File + "\" width=\"50px\" /></a>";
-                    list_color_first += "<a href=\"\" class=\"gallery-delete\" id=\"" + item.ID_Upload_File + "\">x</a>";
-                    list_color_first += "</li>";
+                    html_color += "<li><a class=\"fancybox-thumbs\" data-fancybox-group=\"thumb-" + item_color.Ma_mau + "\" href=\"/" + item.All_File + "\"><img src=\"/" + item.All_File + "\" width=\"50px\" /></a>";
+                    html_color += "<a href=\"\" class=\"gallery-delete\" id=\"" + item.ID_Upload_File + "\">x</a>";
+                    html_color += "</li>";
                 }
-                list_color_first += "</ul>";
-                list_color_first += "</td>";
-                list_color_first += "<td><a class=\"button_delete\" data-id=\"" + item_color.ID + "\">Delete</a></td>";
-                list_color_first += "</tr>";
+                html_color += "</ul>";
+                html_color += "</td>";
+                html_color += "<td><a class=\"button_delete\" data-id=\"" + item_color.ID + "\">Delete</a></td>";
+                html_color += "</tr>";
             }
-            ViewBag.hienthi_mausp = list_color_first;
+            ViewBag.hienthi_mausp = html_color;
             ViewBag.hienthi_editsize = Menu.Size_SanPham(0, id,false);
             return View(san_pham);
 
@@ -273,16 +273,16 @@ namespace Project_Website.Controllers
             if (ModelState.IsValid)
             {
 
-                var name_cl = "";
+                var id_catalog = "";
                 foreach (string item in select_item)
                 {
                     if (item == "false")
                     {
-                        name_cl = name_cl + "";
+                        id_catalog = id_catalog + "";
                     }
                     else
                     {
-                        name_cl = name_cl + item + ",";
+                        id_catalog = id_catalog + item + ",";
                     }
                 }
                 var size = "";
@@ -297,7 +297,7 @@ namespace Project_Website.Controllers
                         size = size + item + ",";
                     }
                 }
-                san_pham.Code = name_cl;
+                san_pham.Code = id_catalog;
                 san_pham.Anh_dai_dien = frm["Thumbnail_Input"];
                 san_pham.Slug = l.ConvertVNtoEN(frm["txt_slug"]);
                 san_pham.Ten = frm["title_post"];
@@ -412,7 +412,7 @@ namespace Project_Website.Controllers
             }
             #endregion
             #region Upload Image  
-            var file = new List<Upload_Image_San_Pham>();
+            var uploaded = new List<Upload_Image_San_Pham>();
             try
             {
                 Upload_Image_San_Pham att = new Upload_Image_San_Pham();
@@ -429,9 +429,9 @@ namespace Project_Website.Controllers
                 {
                     System.IO.Directory.CreateDirectory(path);
                 }
-                foreach (string files in Request.Files)
+                foreach (string key in Request.Files)
                 {
-                    HttpPostedFileBase hpf = Request.Files[files];
+                    HttpPostedFileBase hpf = Request.Files[key];
                     if (hpf != null && hpf.ContentLength > 0)
                     {
                         var savedFolder = Server.MapPath("~/File/Manager/Shop/" + folder_code + "/Album/" + code_color + "/");
@@ -480,7 +480,7 @@ namespace Project_Website.Controllers
                         att.Member_Upload = Convert.ToInt32(members);
                         _DBContext.Upload_Image_San_Phams.Add(att);
                         _DBContext.SaveChanges();
-                        file.Add(new Upload_Image_San_Pham()
+                        uploaded.Add(new Upload_Image_San_Pham()
                         {
                             NAME = hpf.FileName,
                             SIZE = hpf.ContentLength.ToString(),
@@ -489,7 +489,7 @@ namespace Project_Website.Controllers
                     }
                 }
 
-                return Content("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(file[0].NAME) + "\",\"type\":\"" + file[0].TYPE + "\",\"size\":\"" + file[0].SIZE.ToString() + "\"}", "application/json");
+                return Content("{\"name\":\"" + HttpUtility.JavaScriptStringEncode(uploaded[0].NAME) + "\",\"type\":\"" + uploaded[0].TYPE + "\",\"size\":\"" + uploaded[0].SIZE.ToString() + "\"}", "application/json");
             }
             catch (Exception ex)
             {

@@ -454,14 +454,14 @@ namespace Project_Website.Controllers
                             double length = taikhoan.Length;
                             length += file.ContentLength;
 
-                            string name1 = DateTime.Now.ToString("ddMMyyyyhhmmss");
-                            string name2 = DateTime.Now.Ticks.ToString();
+                            string timestamp = DateTime.Now.ToString("ddMMyyyyhhmmss");
+                            string ticks = DateTime.Now.Ticks.ToString();
                             string fileNameExtension = Path.GetExtension(Path.GetFileName(file.FileName));
                             if (!l.Is_Image(fileNameExtension))
                             {
                                 continue;
                             }
-                            var filePath = Server.MapPath("~/File/Manager/Lookbook/" + id + "/" + name1 + "_" + length + "_" + name2 + fileNameExtension);
+                            var filePath = Server.MapPath("~/File/Manager/Lookbook/" + id + "/" + timestamp + "_" + length + "_" + ticks + fileNameExtension);
                             var fullPath = "";
 
 
@@ -472,7 +472,7 @@ namespace Project_Website.Controllers
 
                             upload = new Upload_Image_Lookbook();
                             upload.NAME = fileName;
-                            var relativePath = "File/Manager/Lookbook/" + id + "/" + name1 + "_" + length + "_" + name2 + fileNameExtension;
+                            var relativePath = "File/Manager/Lookbook/" + id + "/" + timestamp + "_" + length + "_" + ticks + fileNameExtension;
                             upload.All_File = relativePath;
                             if (file.ContentLength >= 1073741824)
                             {
@@ -523,14 +523,14 @@ namespace Project_Website.Controllers
                             double length = taikhoan.Length;
                             length += file.ContentLength;
 
-                            string name1 = DateTime.Now.ToString("ddMMyyyyhhmmss");
-                            string name2 = DateTime.Now.Ticks.ToString();
+                            string timestamp = DateTime.Now.ToString("ddMMyyyyhhmmss");
+                            string ticks = DateTime.Now.Ticks.ToString();
                             string fileNameExtension = Path.GetExtension(Path.GetFileName(file.FileName));
                             if (!l.Is_Image(fileNameExtension))
                             {
                                 continue;
                             }
-                            var filePath = Server.MapPath("~/File/Manager/Lookbook/" + id + "/" + name1 + "_" + length + "_" + name2 + fileNameExtension);
+                            var filePath = Server.MapPath("~/File/Manager/Lookbook/" + id + "/" + timestamp + "_" + length + "_" + ticks + fileNameExtension);
                             var fullPath = "";
 
 
@@ -542,7 +542,7 @@ namespace Project_Website.Controllers
 
                             upload = new Upload_Image_Lookbook();
                             upload.NAME = fileName;
-                            var relativePath = "File/Manager/Lookbook/" + id + "/" + name1 + "_" + length + "_" + name2 + fileNameExtension;
+                            var relativePath = "File/Manager/Lookbook/" + id + "/" + timestamp + "_" + length + "_" + ticks + fileNameExtension;
                             upload.All_File = relativePath;
                             if (file.ContentLength >= 1073741824)
                             {
