@@ -325,17 +325,17 @@ namespace Project_Website.Controllers
             foreach (var item in sanphamlienquan)
             {
                 //Lấy thông tin sản phẩm
-                var sanpham1 = _DBContext.San_Phams.Where(sp => sp.Tinh_trang_xoa == false && sp.ID == item.ID_Lien_Quan).FirstOrDefault();
-                if (sanpham1 == null)
+                var sanpham = _DBContext.San_Phams.Where(sp => sp.Tinh_trang_xoa == false && sp.ID == item.ID_Lien_Quan).FirstOrDefault();
+                if (sanpham == null)
                 {
                     continue;
                 }
                 //Kết thúc
                 kq += "<tr>";
                 kq += "<td class=\"center\">";
-                kq += "<img width=\"80\" src=\"" + sanpham1.Anh_dai_dien + "\" /></td>";
-                kq += "<td class=\"center\">" + sanpham1.Ten + "</td>";
-                kq += "<td class=\"center\">" + String.Format("{0:0,000}", sanpham1.Don_gia) + "</td>";
+                kq += "<img width=\"80\" src=\"" + sanpham.Anh_dai_dien + "\" /></td>";
+                kq += "<td class=\"center\">" + sanpham.Ten + "</td>";
+                kq += "<td class=\"center\">" + String.Format("{0:0,000}", sanpham.Don_gia) + "</td>";
                 kq += "<td class=\"center\"><a class=\"splq-delete click_delete\" data-id=\"" + item.ID + "\">Delete</a></td>";
                 kq += " </tr>";
             }
@@ -378,17 +378,17 @@ namespace Project_Website.Controllers
             foreach (var item in sanphamlienquan)
             {
                 //Lấy thông tin sản phẩm
-                var sanpham1 = _DBContext.San_Phams.Where(sp => sp.Tinh_trang_xoa == false && sp.ID == item.ID_Lien_Quan).FirstOrDefault();
-                if (sanpham1 == null)
+                var sanpham = _DBContext.San_Phams.Where(sp => sp.Tinh_trang_xoa == false && sp.ID == item.ID_Lien_Quan).FirstOrDefault();
+                if (sanpham == null)
                 {
                     continue;
                 }
                 //Kết thúc
                 kq += "<tr>";
                 kq += "<td class=\"center\">";
-                kq += "<img width=\"80\" src=\"" + sanpham1.Anh_dai_dien + "\" /></td>";
-                kq += "<td class=\"center\">" + sanpham1.Ten + "</td>";
-                kq += "<td class=\"center\">" + String.Format("{0:0,000}", sanpham1.Don_gia) + "</td>";
+                kq += "<img width=\"80\" src=\"" + sanpham.Anh_dai_dien + "\" /></td>";
+                kq += "<td class=\"center\">" + sanpham.Ten + "</td>";
+                kq += "<td class=\"center\">" + String.Format("{0:0,000}", sanpham.Don_gia) + "</td>";
                 kq += "<td class=\"center\"><a href=\"javascript:void(0)\" class=\"splq-delete click_delete\" data-id=\"" + item.ID + "\">Delete</a></td>";
                 kq += " </tr>";
             }
@@ -582,8 +582,8 @@ namespace Project_Website.Controllers
             catch (Exception e)
             {
                 // logs errors
-                string path2 = AppDomain.CurrentDomain.BaseDirectory + "Content\\log\\logErrors.txt";
-                StreamWriter sw = new StreamWriter(path2, true);
+                string path = AppDomain.CurrentDomain.BaseDirectory + "Content\\log\\logErrors.txt";
+                StreamWriter sw = new StreamWriter(path, true);
                 sw.WriteLine(DateTime.Now.ToString() + " " + e.Message + " " + e.InnerException);
                 sw.Close();
             }
